@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Panel with no behaviour beyond UIMaster.
+/// </summary>
+public class CominUpUI : UIMaster {
+
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class HudTextUI : UIMaster
+{
+	public Transform scoreHudText;
+	public Transform gemHudText;
+	public Transform houseHudText;
+	
+	public Color xpColor;
+	
+	public Camera uiCamera;
+	public Camera gameCamera;
+	
+		public GameObject AddHouseText(Transform target){
+		
+		return AddHudText(target, houseHudText);
+		
+	}
+	
+	public GameObject AddScoreText(Transform target){
+		
+		return AddHudText(target, scoreHudText);
+		
+	}
+	
+	
+	public GameObject AddGemText(Transform target){
+		
+		return AddHudText(target, gemHudText);
+		
+	}
+	
+	public GameObject AddHudText(Transform target, Transform hudText){
+		
+		Transform temp = (Transform) Instantiate(hudText);
+		// Labels are parented under the NGUI HUD root and follow the world target through both
+		// cameras.
+		temp.parent = HUDRoot.go.transform;
+		temp.localScale = new Vector3(1,1,1);
+		
+		temp.localPosition = target.position;
+		temp.gameObject.AddComponent<UIFollowTarget>().target = target;
+		temp.gameObject.GetComponent<UIFollowTarget>().uiCamera = uiCamera;
+		temp.gameObject.GetComponent<UIFollowTarget>().gameCamera = gameCamera;
+		
+		// Labels stay visible even when their target is off screen.
+		temp.gameObject.GetComponent<UIFollowTarget>().disableIfInvisible = false;
+		
+		return temp.gameObject;
+		
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class Impling : PlayerCharacter
+{
+	public PlayerAttack summonExplosion;
+	
+	public override bool CharacterSpecialSpecific(){
+		
+		SummonCircle summonCircle = SummonCircleCheck();
+		
+		if(summonCircle != null){
+			
+			ShowSummonSplat(summonCircle.transform);
+		
+			// Summoning switches the player to character 4 and transforms into the imp.
+			GetActivePlayer().ChangeCharacter(4);
+			GetActivePlayer().TransformToImp();
+			
+			return true;
+		}
+		
+		return false;
+	}
+	
+	void ShowSummonSplat(Transform summonCircle){
+		Transform temp = Instantiate(summonExplosion.transform, summonCircle.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as Transform;
+		
+		// The splat attack is started with no owner and 0 damage.
+		temp.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
+	}
+	
+	public override bool ShouldShowSpecialButtonCharacterSpecific(Transform interactiveObject){
+		
+		if(IsSummonCircle(interactiveObject) != null){
+			SetSpecialText("Return to Druid");
+			return true;
+		}
+		
+		return false;
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections;
+
+public class Spikes : GameMaster {
+
+    bool playerInSpikes = false;
+
+    public bool ground = false;
+
+    IEnumerator CheckForPlayerIEnumerator()
+    {
+        // The constant makes the check true only on ground spikes, where the shop effect blocks
+        // damage.
+        bool boots = true;
+
+        if (playerInSpikes == true)
+        {
+            bool skipDamage = false;
+
+            if (ground == boots)
+            {
+                if (GetGameManager().IsShopObjectEffectActive(ObjectEffect.NoDamageOnSpike) == true)
+                {
+                    skipDamage = true;
+                }
+            }
+
+            if (skipDamage == false)
+            {
+                GetActivePlayer().Damage(1);
+            }
+        }
+
+        yield return new WaitForSeconds(0.05f);
+
+        // Damage repeats every 0.05 s while inside; a new loop starts on every enter and none
+        // stop, so re-entering adds ticks.
+        StartCoroutine(CheckForPlayerIEnumerator());
+    }
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.gameObject.tag == "player")
+        {
+            if (collider.GetComponent<Player>())
+            {
+                playerInSpikes = true;
+
+                StartCoroutine(CheckForPlayerIEnumerator());
+            }
+        }
+    }
+
+    void OnTriggerExit(Collider collider)
+    {
+        if (collider.gameObject.tag == "player")
+        {
+            if (collider.GetComponent<Player>())
+            {
+                playerInSpikes = false;
+            }
+        }
+    }
+}
