@@ -46,7 +46,7 @@ public class Druid : PlayerCharacter
 					return true;
 				}
 			}
-			else if (this.GetActivePlayer().inAir > 0.5f && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, this.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, this.blockMask).Length == 0)
+			else if (this.GetActivePlayer().inAir > 0.5f && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0)
 			{
 				this.TurnFloatOn();
 				return true;
@@ -69,7 +69,7 @@ public class Druid : PlayerCharacter
 				this.TurnFloatOff();
 			}
 			// Touching a block within 0.4 units ends the owl form.
-			if (Physics.OverlapSphere(base.transform.position, 0.4f, this.blockMask).Length > 0)
+			if (Physics.OverlapSphere(base.transform.position, 0.4f, GameMaster.blockMask).Length > 0)
 			{
 				this.TurnFloatOff();
 			}
@@ -93,7 +93,7 @@ public class Druid : PlayerCharacter
 		}
 		// Uses the same conditions as CharacterSpecialSpecific, so the button shows only when the
 		// action would work.
-		if (!this.GetActivePlayer().IsGrounded() && this.GetActivePlayer().inAir > 0.5f && !this.isOwl && !this.hasBeenOwl && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, this.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, this.blockMask).Length == 0)
+		if (!this.GetActivePlayer().IsGrounded() && this.GetActivePlayer().inAir > 0.5f && !this.isOwl && !this.hasBeenOwl && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0)
 		{
 			this.SetSpecialText("Turn to Owl");
 			return true;

@@ -122,7 +122,7 @@ public class ZombieBoss : Enemy {
 		}
 		
 		// A wrong character, or an active shield, only makes the boss flash protected.
-		if (GetCurrentWeakness () != weaknessType.None && GetCurrentWeakness () != GetActivePlayer().activeCharacter) {
+		if (GetCurrentWeakness () != (int)CurrentWeakness.None && GetCurrentWeakness () != GetActivePlayer().activeCharacter) {
 			ShowProtectedFlashing ();
 			return;
 		}
@@ -135,17 +135,17 @@ public class ZombieBoss : Enemy {
 		// The weakness tier is set from health before the damage is applied. Each taunt plays
 		// once, in order, because messageStep advances only when the previous one has played.
 		if (GetHealth () < 30) {
-			SetWeakness(weaknessType.Level4);
+			SetWeakness((int)CurrentWeakness.Level4);
 			if (messageStep == 2)
 				IngameChatMessage(3);
 		}
 		else if (GetHealth () < 70) {
-			SetWeakness(weaknessType.Level3);
+			SetWeakness((int)CurrentWeakness.Level3);
 			if (messageStep == 1)
 				IngameChatMessage(2);
 		}
 		else if (GetHealth () < 100) {
-			SetWeakness(weaknessType.Level1);
+			SetWeakness((int)CurrentWeakness.Level1);
 			if (messageStep == 0)
 				IngameChatMessage(1);
 		}
@@ -166,7 +166,7 @@ public class ZombieBoss : Enemy {
 		if (enemyHitArea != null)
 			Destroy (enemyHitArea.gameObject);
 		
-		SetWeakness (weaknessType.None);
+		SetWeakness ((int)CurrentWeakness.None);
 		
 		SetDead ();
 		
@@ -383,11 +383,11 @@ public class ZombieBoss : Enemy {
 		if (Random.Range(0,2) == 0) {
 			left = true;
 		}
-		if (GetCurrentWeakness () == weaknessType.Level3 && GetActivePlayer().activeCharacter != characterType.Mage){
+		if (GetCurrentWeakness () == (int)CurrentWeakness.Level3 && GetActivePlayer().activeCharacter != (int)CharacterClass.Mage){
 			left = true;
 			noOfLines = 1;
 		}
-		if (GetCurrentWeakness () == weaknessType.Level4 && GetActivePlayer().activeCharacter != characterType.Druid){
+		if (GetCurrentWeakness () == (int)CurrentWeakness.Level4 && GetActivePlayer().activeCharacter != (int)CharacterClass.Druid){
 			left = true;
 			noOfLines = 1;
 		}
@@ -417,11 +417,11 @@ public class ZombieBoss : Enemy {
 			// becomes the special attack for the character the player needs.
 			if (i == numberOfBarrels - 1)
 			{
-				if (GetCurrentWeakness () == weaknessType.Level3 && GetActivePlayer().activeCharacter != characterType.Mage && activeBarrel == null && spacing == 1){
+				if (GetCurrentWeakness () == (int)CurrentWeakness.Level3 && GetActivePlayer().activeCharacter != (int)CharacterClass.Mage && activeBarrel == null && spacing == 1){
 					Transform newAttack = Instantiate (mageBarrelAttack.transform, startPoint + new Vector3 (spacing * i, 0, 0), Quaternion.identity) as Transform;
 					newAttack.GetComponent<EnemyAttack>().InitialiseAttack (true);
 					break;
-				} else if (GetCurrentWeakness () == weaknessType.Level4 && GetActivePlayer().activeCharacter != characterType.Druid && activeBarrel == null && spacing == 1){
+				} else if (GetCurrentWeakness () == (int)CurrentWeakness.Level4 && GetActivePlayer().activeCharacter != (int)CharacterClass.Druid && activeBarrel == null && spacing == 1){
 					Transform newAttack = Instantiate (druidBarrelAttack.transform, startPoint + new Vector3 (spacing * i, 0, 0), Quaternion.identity) as Transform;
 					newAttack.GetComponent<EnemyAttack>().InitialiseAttack (true);
 					break;

@@ -1,0 +1,5 @@
+public enum CollectableType
+{
+	Diamond,
+	Secret,
+}

@@ -1,0 +1,6 @@
+public enum CutsceneAction
+{
+	None,
+	Move,
+	Roar,
+}

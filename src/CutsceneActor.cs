@@ -1,0 +1,5 @@
+public enum CutsceneActor
+{
+	SecondaryActor,
+	MainActor,
+}

@@ -1,0 +1,7 @@
+public enum CutsceneMovement
+{
+	None,
+	MoveLeft,
+	MoveRight,
+	MoveUp,
+}

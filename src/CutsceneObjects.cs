@@ -1,0 +1,8 @@
+/// <summary>
+/// Every value but None indexes CoreUI.cutsceneObjects.
+/// </summary>
+public enum CutsceneObjects
+{
+	None,
+	Staircase,
+}

@@ -1,0 +1,7 @@
+public enum DoorDirection
+{
+	Downwards,
+	Upwards,
+	Left,
+	Right,
+}

@@ -1,0 +1,6 @@
+public enum DropType
+{
+	NoDrop,
+	SmallDrop,
+	UnlimitedDrop,
+}

@@ -1,0 +1,6 @@
+public enum InitialFacing
+{
+	RightFacing,
+	LeftFacing,
+	RandomFacing,
+}

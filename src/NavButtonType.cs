@@ -1,0 +1,6 @@
+public enum NavButtonType
+{
+	Jump,
+	Attack,
+	Special,
+}

@@ -1,0 +1,5 @@
+public enum PatrolType
+{
+	Normal,
+	HitandRun,
+}

@@ -1,0 +1,7 @@
+public enum SoundVolume
+{
+	Low,
+	Med,
+	Loud,
+	Soft,
+}

@@ -1,0 +1,9 @@
+public enum TriggerType
+{
+	None,
+	Character,
+	Secrets,
+	Diamonds,
+	Coins,
+	MonstersKilled,
+}

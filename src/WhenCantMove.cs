@@ -1,0 +1,7 @@
+public enum WhenCantMove
+{
+	ChangeDirection,
+	IdleState,
+	Explode,
+	ChangeMoveDirection,
+}

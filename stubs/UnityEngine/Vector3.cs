@@ -1,0 +1,64 @@
+// Stand-in for Unity's Vector3: the members the game calls, with their real maths.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector3
+	{
+		public float x, y, z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 forward => new Vector3(0, 0, 1);
+		public static Vector3 up => new Vector3(0, 1, 0);
+
+		public float this[int i]
+		{
+			get => i == 0 ? x : i == 1 ? y : z;
+			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
+		}
+
+		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+
+		public Vector3 normalized
+		{
+			get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
+		}
+
+		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		public static Vector3 Cross(Vector3 a, Vector3 b) =>
+			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			if (m <= maxDistanceDelta || m == 0f) return target;
+			return current + d / m * maxDistanceDelta;
+		}
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return a + (b - a) * t;
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator *(float d, Vector3 a) => a * d;
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+
+		// Unity compares vectors with a tolerance of 1e-5 on the squared distance.
+		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).x * (a - b).x + (a - b).y * (a - b).y + (a - b).z * (a - b).z < 9.99999944E-11f;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
+		public override int GetHashCode() => HashCode.Combine(x, y, z);
+		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
+	}
+}
