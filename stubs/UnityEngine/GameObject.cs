@@ -48,11 +48,28 @@ namespace UnityEngine
 		internal Component Attach(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour) SerializedDefaults(c);
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
 			Engine.Register(c);
 			return c;
+		}
+
+		/// <summary>As Unity serialises a script: its arrays and lists are empty, never null, and its strings "".</summary>
+		static void SerializedDefaults(Component c)
+		{
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.GetValue(c) != null || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType == typeof(string)) f.SetValue(c, "");
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+			}
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

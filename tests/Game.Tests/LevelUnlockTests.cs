@@ -1,23 +1,11 @@
-using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class LevelUnlockTests
+public class LevelUnlockTests : Play
 {
-	static LevelManager Levels()
-	{
-		Engine.Reset();
-		GameObject root = new GameObject("GameManager");
-		GameManager gameManager = root.AddComponent<GameManager>();
-		gameManager.levelManager = root.AddComponent<LevelManager>();
-		return gameManager.levelManager;
-	}
-
 	[Fact]
 	public void LevelsOpenInOrderAndBonusLevelsNeedEveryGemAndScroll()
 	{
-		LevelManager levels = Levels();
+		LevelManager levels = Levels;
 		Assert.True(levels.IsLevelUnlocked(1, 1));
 		Assert.False(levels.IsLevelUnlocked(1, 2));
 		Assert.False(levels.IsLevelUnlocked(2, 1));

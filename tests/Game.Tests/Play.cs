@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests that play the game through the host as a player would: each starts a fresh
+/// game, and ends by checking that nothing the game ran threw.
+/// </summary>
+public abstract class Play : IDisposable
+{
+	protected Play()
+	{
+		Shell.Boot();
+	}
+
+	/// <summary>Runs the commands, one a line, and returns what they print.</summary>
+	protected static string Do(params string[] commands) =>
+		string.Join("\n", commands.Select(Shell.Do).Where(s => s != ""));
+
+	protected static GameManager Game => GameManager.gameManager;
+	protected static LevelManager Levels => Game.levelManager;
+	protected static UIManager UI => Game.uiManager;
+	protected static Player Hero => Game.activePlayer;
+
+	/// <summary>From the start screen into a level of zone 1, its HUD showing.</summary>
+	protected static void EnterLevel(int level)
+	{
+		Do("tap Start", "wait 1", "tap MenuZone1", "wait 1.5", "tap " + level, "wait 1.5");
+		Assert.True(Game.IsGameActive());
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(Engine.Errors.Select(e => e.ToString()));
+	}
+}
