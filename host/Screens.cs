@@ -185,18 +185,8 @@ namespace Host
 			shop.activeCostHolder = Kit.Make("activeCostHolder", panel).transform;
 			shop.activeCost = Kit.Label("activeCost", shop.activeCostHolder);
 
-			GameObject slot1 = Button(ButtonType.SlotButton1, panel);
-			shop.slot1Background = slot1.AddComponent<UISprite>();
-			shop.slot1 = Kit.Make("slot1", slot1.transform).transform;
-			shop.slot1Icon = Kit.Add<UISprite>("slot1Icon", shop.slot1);
-			shop.slot1EmptyText = Kit.Label("slot1EmptyText", slot1.transform, "Empty").transform;
-			shop.slot1Select = Kit.Make("slot1Select", slot1.transform).transform;
-			GameObject slot2 = Button(ButtonType.SlotButton2, panel);
-			shop.slot2Background = slot2.AddComponent<UISprite>();
-			shop.slot2 = Kit.Make("slot2", slot2.transform).transform;
-			shop.slot2Icon = Kit.Add<UISprite>("slot2Icon", shop.slot2);
-			shop.slot2EmptyText = Kit.Label("slot2EmptyText", slot2.transform, "Empty").transform;
-			shop.slot2Select = Kit.Make("slot2Select", slot2.transform).transform;
+			(shop.slot1Background, shop.slot1, shop.slot1Icon, shop.slot1EmptyText, shop.slot1Select) = Slot(ButtonType.SlotButton1, panel);
+			(shop.slot2Background, shop.slot2, shop.slot2Icon, shop.slot2EmptyText, shop.slot2Select) = Slot(ButtonType.SlotButton2, panel);
 			shop.tooExpensiveText = Kit.Label("tooExpensiveText", panel, "You need more coins.").transform;
 			shop.equippedText = Kit.Label("equippedText", panel, "Equipped").transform;
 
@@ -218,6 +208,15 @@ namespace Host
 				Item(items, "ShopLantern", "Lantern", "Shows secret passages.", ObjectEffect.HighlightSecretPassage, 1, false, 0, 2, 11, false),
 			};
 			return Kit.Fill(shop);
+		}
+
+		/// <summary>An equipment slot's button: its background, icon holder and icon, empty text and select mark.</summary>
+		static (UISprite, Transform, UISprite, Transform, Transform) Slot(ButtonType type, Transform parent)
+		{
+			GameObject slot = Button(type, parent);
+			Transform holder = Kit.Make("icon", slot.transform).transform;
+			return (slot.AddComponent<UISprite>(), holder, Kit.Add<UISprite>("iconSprite", holder),
+				Kit.Label("emptyText", slot.transform, "Empty").transform, Kit.Make("select", slot.transform).transform);
 		}
 
 		static ShopObject Item(Transform parent, string id, string name, string desc, ObjectEffect effect, int value,

@@ -71,35 +71,36 @@ public class TweenAlpha : UITweener
 	}
 }
 
-public class TweenScale : UITweener
+/// <summary>Moves a vector of the object, from where it is now.</summary>
+public abstract class TweenVector : UITweener
 {
 	public Vector3 from, to;
 
-	protected override void Sample(float factor) => transform.localScale = Vector3.Lerp(from, to, factor);
+	protected abstract Vector3 Value { get; set; }
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	protected override void Sample(float factor) => Value = Vector3.Lerp(from, to, factor);
+
+	protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : TweenVector
 	{
-		TweenScale tween = Get<TweenScale>(go);
-		tween.from = go.transform.localScale;
-		tween.to = scale;
+		T tween = Get<T>(go);
+		tween.from = tween.Value;
+		tween.to = target;
 		tween.Play(duration);
 		return tween;
 	}
 }
 
-/// <summary>Moves the object's local position.</summary>
-public class TweenPosition : UITweener
+public class TweenScale : TweenVector
 {
-	public Vector3 from, to;
+	protected override Vector3 Value { get => transform.localScale; set => transform.localScale = value; }
 
-	protected override void Sample(float factor) => transform.localPosition = Vector3.Lerp(from, to, factor);
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) => Begin<TweenScale>(go, duration, scale);
+}
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition tween = Get<TweenPosition>(go);
-		tween.from = go.transform.localPosition;
-		tween.to = pos;
-		tween.Play(duration);
-		return tween;
-	}
+/// <summary>Moves the object's local position.</summary>
+public class TweenPosition : TweenVector
+{
+	protected override Vector3 Value { get => transform.localPosition; set => transform.localPosition = value; }
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) => Begin<TweenPosition>(go, duration, pos);
 }
