@@ -63,18 +63,22 @@ namespace Host
 			return "";
 		}
 
-		/// <summary>The active object of that name, or else the active button whose label reads name.</summary>
+		/// <summary>
+		/// The active button of that name (a screen or manager may share a button's name), else the
+		/// active object of that name, else the active button whose label reads name.
+		/// </summary>
 		public static GameObject Find(string name)
 		{
-			GameObject byLabel = null;
+			GameObject byName = null, byLabel = null;
 			foreach (GameObject go in Active())
 			{
-				if (go.name == name) return go;
+				if (go.name == name && IsButton(go)) return go;
+				if (go.name == name && byName == null) byName = go;
 				if (byLabel == null && IsButton(go))
 					foreach (UILabel label in go.GetComponentsInChildren<UILabel>(false))
 						if (label.text == name) { byLabel = go; break; }
 			}
-			return byLabel;
+			return byName ?? byLabel;
 		}
 
 		static bool IsButton(GameObject go) =>
