@@ -185,8 +185,8 @@ namespace Host
 			shop.activeCostHolder = Kit.Make("activeCostHolder", panel).transform;
 			shop.activeCost = Kit.Label("activeCost", shop.activeCostHolder);
 
-			(shop.slot1Background, shop.slot1, shop.slot1Icon, shop.slot1EmptyText, shop.slot1Select) = Slot(ButtonType.SlotButton1, panel);
-			(shop.slot2Background, shop.slot2, shop.slot2Icon, shop.slot2EmptyText, shop.slot2Select) = Slot(ButtonType.SlotButton2, panel);
+			(shop.slot1Background, shop.slot1, shop.slot1Icon, shop.slot1EmptyText, shop.slot1Select) = Slot(ButtonType.SlotButton1, "slot1", panel);
+			(shop.slot2Background, shop.slot2, shop.slot2Icon, shop.slot2EmptyText, shop.slot2Select) = Slot(ButtonType.SlotButton2, "slot2", panel);
 			shop.tooExpensiveText = Kit.Label("tooExpensiveText", panel, "You need more coins.").transform;
 			shop.equippedText = Kit.Label("equippedText", panel, "Equipped").transform;
 
@@ -211,12 +211,12 @@ namespace Host
 		}
 
 		/// <summary>An equipment slot's button: its background, icon holder and icon, empty text and select mark.</summary>
-		static (UISprite, Transform, UISprite, Transform, Transform) Slot(ButtonType type, Transform parent)
+		static (UISprite, Transform, UISprite, Transform, Transform) Slot(ButtonType type, string name, Transform parent)
 		{
 			GameObject slot = Button(type, parent);
-			Transform holder = Kit.Make("icon", slot.transform).transform;
-			return (slot.AddComponent<UISprite>(), holder, Kit.Add<UISprite>("iconSprite", holder),
-				Kit.Label("emptyText", slot.transform, "Empty").transform, Kit.Make("select", slot.transform).transform);
+			Transform holder = Kit.Make(name, slot.transform).transform;
+			return (slot.AddComponent<UISprite>(), holder, Kit.Add<UISprite>(name + "Icon", holder),
+				Kit.Label(name + "EmptyText", slot.transform, "Empty").transform, Kit.Make(name + "Select", slot.transform).transform);
 		}
 
 		static ShopObject Item(Transform parent, string id, string name, string desc, ObjectEffect effect, int value,
