@@ -166,7 +166,10 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		/// <summary>True where the ray meets the bounds of a solid collider in the mask within the distance.</summary>
+		/// <summary>
+		/// True where the ray meets the bounds of a solid collider in the mask within the distance. A ray
+		/// along a face misses: controllers stand right on the floor here, not a skin width above it.
+		/// </summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
@@ -182,7 +185,7 @@ namespace UnityEngine
 				{
 					if (Math.Abs(dir[a]) < 1e-8f)
 					{
-						miss = origin[a] < min[a] || origin[a] > max[a];
+						miss = origin[a] <= min[a] + Epsilon || origin[a] >= max[a] - Epsilon;
 						continue;
 					}
 					float t1 = (min[a] - origin[a]) / dir[a], t2 = (max[a] - origin[a]) / dir[a];
