@@ -19,7 +19,7 @@ namespace Host
 
 			PlayerCharacter hero = Character<PlayerCharacter>(CharacterClass.Hero, "Hero", "Sword", 3, 2, 1, 2f, attack);
 			Warrior warrior = Character<Warrior>(CharacterClass.Warrior, "Warrior", "Carries barrels", 4, 1, 2, 1.8f, attack);
-			Thief thief = Character<Thief>(CharacterClass.Thief, "Thief", "Sneaks past demons", 3, 3, 1, 2.2f, attack);
+			Thief thief = Character<Thief>(CharacterClass.Thief, "Thief", "Sneaks past demons", 3, 2, 1, 2.2f, attack);
 			Mage mage = Character<Mage>(CharacterClass.Mage, "Mage", "Levitates and teleports", 3, 2, 2, 2f, attack);
 			mage.teleportExplosion = splat;
 			Druid druid = Character<Druid>(CharacterClass.Druid, "Druid", "Turns into an owl and summons", 3, 2, 1, 2f, attack);
