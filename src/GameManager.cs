@@ -462,7 +462,7 @@ public class GameManager : GameMaster
 			GetUIManager().ShowLoadingUI();
 			GetUIManager().menuUI.ShowMenuBackground();
 			if(openShop){
-				GetUIManager().ShowShopUI();
+				// The shop opens below, once the loading screen is gone.
 			}else{
 				GetUIManager().menuUI.ShowMenuBackground();
 			}

@@ -547,7 +547,7 @@ public class LevelManager : GameMaster {
 				GetActivePlayer().playerHudText.Add("+" + newCoins.ToString("N0"), Color.white, 0);
             }
             else {
-				GetActivePlayer().playerHudText.Add("-" + newCoins.ToString("N0"), Color.white, 0);
+				GetActivePlayer().playerHudText.Add(newCoins.ToString("N0"), Color.white, 0);
             }
         }
 
