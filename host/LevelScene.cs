@@ -49,6 +49,7 @@ namespace Host
 			Kit.Door(things, 18, FloorTop, true);
 			if (level.levelChestReward != null) Kit.Chest(things, 20, FloorTop);
 			Kit.Enemy(things, 24, FloorTop, 0, InitialFacing.LeftFacing);
+			Kit.Story(level, things);
 			return level;
 		}
 	}

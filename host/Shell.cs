@@ -102,7 +102,8 @@ namespace Host
 			foreach (GameObject go in Active())
 			{
 				UIMaster screen = go.GetComponent<UIMaster>();
-				if (screen == null || screen is UIManager || !screen.panel.gameObject.activeInHierarchy) continue;
+				bool cutscene = screen is CoreUI core && core.cutsceneHolder.gameObject.activeInHierarchy;
+				if (screen == null || screen is UIManager || !screen.panel.gameObject.activeInHierarchy && !cutscene) continue;
 				screens.Add(go.name);
 				text.Append(go.name).Append(":\n");
 				foreach (UIWidget widget in go.GetComponentsInChildren<UIWidget>(false))
@@ -115,7 +116,11 @@ namespace Host
 			text.Insert(0, "screens: " + string.Join(", ", screens) + "\n");
 			var hud = new List<string>();
 			foreach (GameObject go in Active())
+			{
 				if (go.GetComponent<HUDText>() != null) hud.AddRange(go.GetComponent<HUDText>().Showing);
+				if (go.GetComponent<HouseHudText>() is HouseHudText house && house.messageText.alpha > 0.01f)
+					hud.Add(house.houseNameText.text + ": " + house.messageText.text);
+			}
 			if (hud.Count > 0) text.Append("hud: ").Append(string.Join(", ", hud)).Append('\n');
 			if (game != null && game.activePlayer != null)
 			{
