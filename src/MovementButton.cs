@@ -22,6 +22,13 @@ public class MovementButton : GameMaster {
 	}
 
 	/// <summary>
+	/// A button hidden while held (a cutscene, an action) lets go of the hero.
+	/// </summary>
+	void OnDisable(){
+		OnPress(false);
+	}
+
+	/// <summary>
 	/// Each frame it is held, it turns and walks the hero as HandleInput's keyboard branch does.
 	/// </summary>
 	void Update(){

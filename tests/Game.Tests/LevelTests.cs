@@ -22,6 +22,10 @@ public class LevelTests : Play
 		Do("wait 0.5");
 		Assert.Equal(stopped, X);
 
+		// A held button that the pause screen hides lets go.
+		Do("hold Right", "tap Pause", "tap Resume", "wait 0.3");
+		Assert.Equal(stopped, X);
+
 		// Left walks the other way, over the key, up to the locked door at x = 18.
 		Do("hold Left", "wait 2");
 		Assert.Equal(18 - 0.5f - 0.3f, X, 2);
