@@ -81,8 +81,8 @@ public class EnemySpawner : GameEntity {
 		for (int i = 0; i < trackedEnemies.Count; i ++) {
 			if (trackedEnemies [i] == null) {
 				// Destroyed enemies compare equal to null in Unity, so they are pruned before
-				// counting.
-				trackedEnemies.Remove (null);
+				// counting, by index: List.Remove(null) only finds real null references.
+				trackedEnemies.RemoveAt (i);
 			}
 		}
 	}

@@ -271,11 +271,12 @@ public class SkeletonBoss : Enemy
     {
         for (int i = 0; i < trackedEnemies.Count; i++)
         {
-            // Destroyed enemies compare equal to null in Unity, so Remove(null) drops them;
-            // removing during the forward loop can skip the following entry until the next tick.
+            // Destroyed enemies compare equal to null in Unity, so RemoveAt drops them (List.Remove(null)
+            // only finds real null references); removing during the forward loop can skip the following
+            // entry until the next tick.
             if (trackedEnemies[i] == null)
             {
-                trackedEnemies.Remove(null);
+                trackedEnemies.RemoveAt(i);
             }
         }
     }
