@@ -166,7 +166,11 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		/// <summary>True where the ray meets the bounds of a solid collider in the mask within the distance.</summary>
+		/// <summary>
+		/// True where the ray meets the bounds of a solid collider in the mask within the distance. Boxes
+		/// rest flush here, where Unity keeps a skin width between them, so a ray along a box's top face
+		/// or touching only its edge misses it, and one along its bottom face meets it.
+		/// </summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
@@ -182,13 +186,13 @@ namespace UnityEngine
 				{
 					if (Math.Abs(dir[a]) < 1e-8f)
 					{
-						miss = origin[a] < min[a] || origin[a] > max[a];
+						miss = origin[a] < min[a] - Epsilon || origin[a] >= max[a] - Epsilon;
 						continue;
 					}
 					float t1 = (min[a] - origin[a]) / dir[a], t2 = (max[a] - origin[a]) / dir[a];
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
-					miss = near > far;
+					miss = near >= far - Epsilon;
 				}
 				if (!miss && near < best)
 				{
