@@ -177,13 +177,16 @@ namespace Host
 		}
 
 		/// <summary>A walking demon with a sword swipe, shown in the bestiary as beast.</summary>
-		public static Enemy Enemy(Transform parent, float x, float y, int beast, InitialFacing facing)
+		public static Enemy Enemy(Transform parent, float x, float y, int beast, InitialFacing facing) =>
+			Enemy<Enemy>(parent, x, y, beast, facing);
+
+		public static T Enemy<T>(Transform parent, float x, float y, int beast, InitialFacing facing) where T : Enemy
 		{
 			GameObject go = Make(GameManager.gameManager.uiManager.beasteryUI.beasts[beast].enemyName, parent, x, y);
 			go.tag = "enemy";
 			go.layer = 13;
 			go.AddComponent<AudioSource>();
-			Enemy enemy = go.AddComponent<Enemy>();
+			T enemy = go.AddComponent<T>();
 			CharacterController controller = go.GetComponent<CharacterController>();
 			controller.center = new Vector3(0, 0.5f, 0);
 			controller.height = 1f;

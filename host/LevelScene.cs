@@ -36,6 +36,7 @@ namespace Host
 			if (GameManager.gameManager == null) return level;
 			foreach (ShopObject item in GameManager.gameManager.uiManager.shopUI.shopObjects)
 				if (item.zone == zone && item.level == number && !item.IsPurchasable()) level.levelChestReward = item;
+			if (number == 10 && zone < 3) return BossScene.Build(level);
 
 			Transform floor = Kit.Make("Floor").transform;
 			for (int x = 0; x < Columns; x++)
