@@ -264,6 +264,8 @@ namespace Host
 			LevelButtonTrigger trigger = levelButton.AddComponent<LevelButtonTrigger>();
 			trigger.levelButton = levelButton.AddComponent<UIButton>();
 			menu.menuButtonZone1 = Kit.Fill(trigger).transform;
+			// The boss level's button shows an icon in place of its number.
+			Kit.Label("bossLabel", trigger.bossIcon, "Boss");
 			return Kit.Fill(menu);
 		}
 

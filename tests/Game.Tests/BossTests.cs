@@ -15,13 +15,7 @@ public class BossTests : Fight
 	{
 		for (int z = 1; z <= zone; z++)
 			for (int level = 1; level <= (z < zone ? 10 : 9); level++) Levels.CompleteLevel(z, level);
-		Do("tap Start", "wait 1", "tap MenuZone" + zone, "wait 1.5");
-		// The boss button shows an icon and no number, so it is touched as NGUI would.
-		GameObject button = (zone == 1 ? UI.menuUI.menu1List : UI.menuUI.menu2List)[9].gameObject;
-		button.SendMessage("OnPress", true);
-		button.SendMessage("OnPress", false);
-		button.SendMessage("OnClick");
-		Do("wait 1.5");
+		Do("tap Start", "wait 1", "tap MenuZone" + zone, "wait 1.5", "tap Boss", "wait 1.5");
 		Enemy boss = Levels.activeLevel.bossMonster;
 		Assert.False(boss.GetCutsceneEntity().IsUnFrozen());
 		Assert.True(WaitUntil(() => boss.GetCutsceneEntity().IsUnFrozen(), 5));

@@ -93,9 +93,7 @@ public class StoryTests : Play
 	{
 		Levels.CompleteLevel(1, 10);
 		Levels.CompleteLevel(2, 9);
-		Do("tap Start", "wait 1", "tap MenuZone2", "wait 1.5");
-		UI.menuUI.menu2List[9].SendMessage("OnClick");
-		Do("wait 1.5");
+		Do("tap Start", "wait 1", "tap MenuZone2", "wait 1.5", "tap Boss", "wait 1.5");
 		CompleteLevel();
 		Do("tap CompleteMenu", "wait 2");
 		Assert.Contains("cutsceneChatText: The Zombie Chief falls.", Do("look"));
