@@ -180,7 +180,7 @@ public class BossTests : Fight
 		Assert.InRange(lines.Min(), 7.5f, 8.5f);
 		Assert.InRange(lines.Max(), 19.5f, 20.5f);
 		Assert.True(lowest > BossScene.FloorTop - 1);
-		Assert.Empty(All<EnemyAttack>().Where(a => a.name == "FallingBarrel(Clone)"));
+		Assert.DoesNotContain(All<EnemyAttack>(), a => a.name == "FallingBarrel(Clone)");
 
 		// He hops off his ledge into the pit and walks it; then his big jump takes him onto the
 		// other ledge, where he turns to the hero.
