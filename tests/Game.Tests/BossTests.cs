@@ -45,14 +45,6 @@ public class BossTests : Fight
 		}
 	}
 
-	/// <summary>The hero picks up a change into the character, set down where he stands.</summary>
-	static void Become(CharacterClass character)
-	{
-		Engine.Build(() => Kit.CharacterChange(null, Hero.transform.position.x, Hero.transform.position.y, character));
-		Do("wait 0.1");
-		Assert.Equal(character, Hero.GetActiveCharacter().characterClass);
-	}
-
 	/// <summary>Double-jumps over the bolt or the charge when it comes within reach.</summary>
 	static void JumpOver(Func<Component> threat)
 	{

@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>Playing the plain level of zone 1 with the HUD's touch buttons.</summary>
 public class LevelTests : Play
 {
-	static float X => Hero.transform.position.x;
-	static float Y => Hero.transform.position.y;
 
 	static bool Lit(Transform icon) => icon.GetComponent<Renderer>().sharedMaterial == UI.activeMaterial;
 

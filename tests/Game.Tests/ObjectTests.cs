@@ -6,18 +6,8 @@ using Xunit;
 public class ObjectTests : Play
 {
 	const float Floor = LevelScene.FloorTop;
-	static float X => Hero.transform.position.x;
-	static float Y => Hero.transform.position.y;
 	static string Label => UI.coreUI.specialText.text;
 	static bool SpecialShown => UI.coreUI.specialButton.gameObject.activeSelf;
-
-	/// <summary>Puts a pickup where the hero stands that makes him that character.</summary>
-	static void Become(CharacterClass character)
-	{
-		Engine.Build(() => Kit.CharacterChange(null, X, Y, character));
-		Do("wait 0.1");
-		Assert.Equal(character, Hero.GetActiveCharacter().characterClass);
-	}
 
 	[Fact]
 	public void SpecialButtonNamesWhatTheHeroCanDoAndDoesIt()
