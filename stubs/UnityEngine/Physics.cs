@@ -134,11 +134,7 @@ namespace UnityEngine
 
 		internal static void Reset() => touching.Clear();
 
-		internal static List<Collider> Live()
-		{
-			Engine.colliders.RemoveAll(c => c.destroyed);
-			return Engine.colliders.FindAll(c => c.Live);
-		}
+		internal static List<Collider> Live() => Engine.colliders.FindAll(c => c.Live);
 
 		/// <summary>True when the boxes overlap on every axis but the one left out (-1: none).</summary>
 		internal static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, int skipAxis)
@@ -209,6 +205,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static void UpdateTriggers()
 		{
+			Engine.colliders.RemoveAll(c => c.destroyed);
 			List<Collider> live = Live();
 			var now = new HashSet<(Collider, Collider)>();
 			var bounds = new Dictionary<Collider, (Vector3, Vector3)>();
