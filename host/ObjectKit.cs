@@ -63,7 +63,7 @@ namespace Host
 			return Fill(barrel, "loot");
 		}
 
-		static T DropOff<T>(string name, Transform parent, float x, float y, int layer = 0) where T : BarrelDropOffPoint =>
+		public static T DropOff<T>(string name, Transform parent, float x, float y, int layer = 0) where T : BarrelDropOffPoint =>
 			Fill(Zone(name, parent, x, y, layer).AddComponent<T>());
 
 		/// <summary>Two teleporters on the floor at x1 and x2, each leading to the other.</summary>

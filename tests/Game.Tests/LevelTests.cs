@@ -75,49 +75,26 @@ public class LevelTests : Play
 	[Fact]
 	public void PickupsAddCoinsHeartsKeyGemAndScrollToTheHud()
 	{
-		EnterLevel(1);
+		EnterLevel(9);
 		Assert.False(Lit(UI.coreUI.key));
 		Do("hold Left", "wait 1.2", "release Left");
 		Assert.True(Levels.DoesPlayerHaveKey());
 		Assert.True(Lit(UI.coreUI.key));
+		Assert.Equal(2, Hero.GetHealth());
+		Assert.False(Lit(UI.coreUI.hearts[2]));
 
-		// As the Warrior (four hearts) he has three, so a heart adds one and a second adds none.
-		Engine.Build(() =>
-		{
-			Kit.CharacterChange(null, 16.2f, LevelScene.FloorTop, CharacterClass.Warrior);
-			Kit.Heart(null, 15.4f, LevelScene.FloorTop);
-			Kit.Heart(null, 14.6f, LevelScene.FloorTop);
-			Kit.Collectable(null, 13.8f, LevelScene.FloorTop, 2);
-			Kit.Collectable(null, 11.9f, LevelScene.FloorTop, 0);
-		});
-		Do("hold Right", "wait 0.3");
+		// Back over the spikes, the heart before the pit makes up the one they took.
+		Do("hold Right", "tap Jump", "wait 0.25", "tap Jump", "wait 1");
 		Assert.Equal(3, Hero.GetHealth());
-		Do("wait 0.3");
-		Assert.Equal(4, Hero.GetHealth());
-		Assert.True(UI.coreUI.hearts[3].gameObject.activeSelf && Lit(UI.coreUI.hearts[3]));
-		Do("wait 0.3");
-		Assert.Equal(4, Hero.GetHealth());
-		Do("wait 0.5");
-		Assert.True(Lit(UI.coreUI.diamond2) && !Lit(UI.coreUI.diamond1));
-		Assert.False(Lit(UI.coreUI.scroll));
+		Assert.True(Lit(UI.coreUI.hearts[2]));
 		string look = Do("look");
 		Assert.Contains("coinsLabel: 6", look);
 		Assert.Contains("+1, +5", look);
-		Do("wait 0.3", "release Right");
+		Do("tap Jump", "wait 0.25", "tap Jump", "wait 1.4");
+		Assert.True(Lit(UI.coreUI.diamond1) && !Lit(UI.coreUI.diamond2));
+		Assert.False(Lit(UI.coreUI.scroll));
+		Do("wait 0.6", "release Right");
 		Assert.True(Lit(UI.coreUI.scroll));
-		Assert.Equal(6, Levels.GetCoins());
-	}
-
-	[Fact]
-	public void CharacterChangePickupChangesTheHeroAndSaysSo()
-	{
-		EnterLevel(1);
-		Engine.Build(() => Kit.CharacterChange(null, X - 1, Y, CharacterClass.Mage));
-		Do("hold Right", "wait 0.3", "release Right");
-		Assert.Equal(CharacterClass.Mage, Hero.GetActiveCharacter().characterClass);
-		Assert.Contains("hud: +1, Mage", Do("look"));
-		Assert.True(Hero.characters[3].gameObject.activeSelf);
-		Assert.False(Hero.characters[0].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -137,25 +114,20 @@ public class LevelTests : Play
 	[Fact]
 	public void TheExitShowsTheLevelCompleteScreenAndSavesTheRun()
 	{
-		EnterLevel(1);
-		Engine.Build(() =>
-		{
-			Kit.Collectable(null, 7, LevelScene.FloorTop, 1);
-			Kit.Collectable(null, 5, LevelScene.FloorTop, 0);
-		});
+		EnterLevel(9);
 		Do("hold Right", "wait 0.6", "tap Jump", "wait 3.5", "release Right");
 		Assert.True(UI.deathUI.panel.gameObject.activeSelf);
 		Assert.False(Game.IsGameActive());
 		Assert.Contains("coinsLabel: 6", Do("look"));
 		Assert.True(Lit(UI.deathUI.diamond1) && !Lit(UI.deathUI.diamond2) && Lit(UI.deathUI.secret1));
-		Assert.Equal(1, PlayerPrefs.GetInt("zone1level1completed"));
-		Assert.Equal(1, PlayerPrefs.GetInt("zone1level1diamond1"));
-		Assert.Equal(0, PlayerPrefs.GetInt("zone1level1diamond2"));
-		Assert.Equal(1, PlayerPrefs.GetInt("zone1level1secret"));
+		Assert.Equal(1, PlayerPrefs.GetInt("zone1level9completed"));
+		Assert.Equal(1, PlayerPrefs.GetInt("zone1level9diamond1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("zone1level9diamond2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("zone1level9secret"));
 		Assert.Equal(6, PlayerPrefs.GetInt("totalcoins"));
 
 		Do("tap CompleteMenu", "wait 1.5");
 		Assert.True(UI.menuUI.menu1.gameObject.activeSelf);
-		Assert.True(UI.menuUI.menu1List[1].levelButton.isEnabled);
+		Assert.True(UI.menuUI.menu1List[9].levelButton.isEnabled);
 	}
 }

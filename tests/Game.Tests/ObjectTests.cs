@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The level's objects and the heroes' specials, used through the Special button.</summary>
-public class ObjectTests : Play
+public class ObjectTests : Fight
 {
 	const float Floor = LevelScene.FloorTop;
 	static string Label => UI.coreUI.specialText.text;
@@ -56,53 +56,44 @@ public class ObjectTests : Play
 	[Fact]
 	public void LeverButtonAndTimerSwitchTheirDoors()
 	{
-		EnterLevel(1);
-		Become(CharacterClass.Warrior);
-		Door a = null, b = null, c = null;
-		Lever lever = null;
-		Engine.Build(() =>
-		{
-			a = Kit.Door(null, 5, Floor, false);
-			b = Kit.Door(null, 6, Floor, false);
-			c = Kit.Door(null, 7, Floor, false);
-			lever = Kit.Lever(null, 15, Floor, new[] { a }, new[] { b });
-			Kit.GameButton(null, 12.5f, Floor, null, new[] { c });
-			Kit.Barrel(null, 13.2f, Floor);
-		});
+		EnterAndChange(2, CharacterClass.Warrior);
+		Door[] doors = Shell.Find("Things").GetComponentsInChildren<Door>(false);
+		Door pen = doors[1], way = doors[2], button = doors[3], timed = doors[4];
+		Lever lever = Shell.Find("Lever").GetComponent<Lever>();
 
-		// The lever behind him set its doors as the level began: a open, b shut.
-		Do("wait 1");
-		Assert.True(a.unlocked && !b.unlocked);
-		Assert.Equal(Floor + 2.98f, a.transform.position.y, 3);
+		// The lever behind the locked door set its doors as the level began: the pen open, the way shut.
+		Assert.True(pen.unlocked && !way.unlocked);
+		Assert.Equal(Floor + 2.98f, pen.transform.position.y, 3);
 		Assert.True(lever.lever2.gameObject.activeSelf && !lever.lever1.gameObject.activeSelf);
-		Do("hold Left", "wait 0.2", "release Left", "wait 0.2");
+		Do("hold Left", "wait 1.2", "release Left", "tap Special", "wait 1", "hold Left", "wait 0.7", "release Left", "wait 0.2");
 		Assert.Equal("Use", Label);
 		Do("tap Special", "wait 1");
-		Assert.True(!a.unlocked && b.unlocked);
+		Assert.True(!pen.unlocked && way.unlocked);
 		Assert.True(lever.lever1.gameObject.activeSelf && !lever.lever2.gameObject.activeSelf);
-		Assert.Equal(Floor, a.transform.position.y, 3);
-		Assert.Equal(Floor + 2.98f, b.transform.position.y, 3);
+		Assert.Equal(Floor, pen.transform.position.y, 3);
+		Assert.Equal(Floor + 2.98f, way.transform.position.y, 3);
 
-		// A barrel set on the button opens c; lifted off, c shuts.
-		Do("hold Right", "wait 0.2", "release Right", "wait 0.2", "tap Special", "wait 1.1");
-		Do("hold Right", "wait 0.3", "release Right", "wait 0.2");
+		// A barrel set on the drop-off point stands on it; set on the button it opens a door, and
+		// lifted off, the door shuts.
+		Do("hold Left", "wait 0.5", "release Left", "wait 0.2", "tap Special", "wait 1.1");
+		Barrel barrel = ((Warrior)Hero.GetActiveCharacter()).AttachedBarrel();
+		Do("hold Left", "wait 0.3", "release Left", "wait 0.2");
 		Assert.Equal("Drop", Label);
 		Do("tap Special", "wait 1");
-		Assert.True(c.unlocked);
-		Do("hold Right", "wait 0.1", "release Right", "wait 0.2");
+		Assert.Equal(22.5f, barrel.transform.position.x, 3);
+		Do("tap Special", "wait 1.1", "hold Left", "wait 0.5", "release Left", "wait 0.2");
+		Assert.Equal("Drop", Label);
+		Do("tap Special", "wait 1");
+		Assert.True(button.unlocked);
 		Assert.Equal("Pick Up", Label);
 		Do("tap Special", "wait 1.1");
-		Assert.False(c.unlocked);
+		Assert.False(button.unlocked);
 
-		// Timed doors switch 1 + 2 s after they are placed, then every 2 s: the first switch
-		// turns off, which opens the doors for "off".
-		Door timed = null;
-		Engine.Build(() => Kit.MoveDoors(null, null, new[] { timed = Kit.Door(null, 3, Floor, false) }, 1, 2));
-		Do("wait 2.9");
-		Assert.False(timed.unlocked);
-		Do("wait 0.2");
+		// The timed doors open and shut every 2 s.
+		Assert.True(WaitUntil(() => timed.unlocked, 2.1f));
+		Do("wait 1.9");
 		Assert.True(timed.unlocked);
-		Do("wait 2");
+		Do("wait 0.2");
 		Assert.False(timed.unlocked);
 	}
 
@@ -143,22 +134,17 @@ public class ObjectTests : Play
 	[Fact]
 	public void LookShowsEachObjectsNameAndDescriptionUntilResume()
 	{
-		EnterLevel(1);
-		// Each with the entry of the look screen that tells of it.
-		var objects = new (System.Func<Component> build, int entry)[]
+		EnterLevel(2);
+		// From the start the barrel; hopping it, the exploder; over the pit, the shut door.
+		var ways = new (string[] moves, int entry)[]
 		{
-			(() => Kit.Barrel(null, 13.2f, Floor), 0),
-			(() => Kit.Door(null, 13.3f, Floor, false), 1),
-			(() => Kit.Door(null, 13.3f, Floor, true), 2),
-			(() => Kit.Teleporters(null, 14, 5, Floor)[0], 4),
-			(() => Kit.BarrelExploder(null, 14, Floor), 5),
-			(() => Kit.GameButton(null, 14, Floor, null, null), 6),
-			(() => Kit.SummonCircle(null, 13.5f, Floor), 7),
+			(new string[0], 0),
+			(new[] { "hold Right", "tap Jump", "wait 0.6", "release Right", "wait 0.5" }, 5),
+			(new[] { "hold Right", "tap Jump", "wait 0.25", "tap Jump", "wait 2.5", "release Right" }, 1),
 		};
-		foreach (var (build, entry) in objects)
+		foreach (var (moves, entry) in ways)
 		{
-			Component thing = null;
-			Engine.Build(() => thing = build());
+			Do(moves);
 			Do("wait 0.2");
 			Assert.Equal("Look", Label);
 			Do("tap Special", "wait 0.1");
@@ -170,18 +156,22 @@ public class ObjectTests : Play
 			Do("tap Resume", "wait 0.1");
 			Assert.False(UI.lookUI.panel.gameObject.activeSelf);
 			Assert.Equal(1, Time.timeScale);
-			Object.Destroy(thing.gameObject);
 		}
+	}
+
+	/// <summary>Into the level, a step back over its change into a hero, and a step forward again.</summary>
+	static void EnterAndChange(int level, CharacterClass character)
+	{
+		EnterLevel(level);
+		Do("hold Left", "wait 0.3", "release Left", "hold Right", "wait 0.35", "release Right", "wait 0.2");
+		Assert.Equal(character, Hero.GetActiveCharacter().characterClass);
 	}
 
 	[Fact]
 	public void WarriorCarriesABarrelAndSetsItDownWhereAnExploderBlowsItUp()
 	{
-		EnterLevel(1);
-		Become(CharacterClass.Warrior);
-		Barrel barrel = null;
-		Engine.Build(() => barrel = Kit.Barrel(null, 13.2f, Floor, Kit.Coin(10).transform));
-		Do("wait 0.2");
+		EnterAndChange(2, CharacterClass.Warrior);
+		Barrel barrel = Shell.Find("Barrel").GetComponent<Barrel>();
 		Assert.Equal("Pick Up", Label);
 		Do("tap Special", "wait 1.1");
 		Assert.True(Hero.IsCarryingBarrel());
@@ -189,19 +179,18 @@ public class ObjectTests : Play
 		Assert.False(UI.coreUI.attackButton.gameObject.activeSelf);
 		Do("tap Jump", "wait 0.1");
 		Assert.InRange(Y, Floor + 0.1f, Floor + 0.21f);
-		Do("hold Right", "wait 0.3", "release Right", "wait 0.3");
+		Do("hold Left", "wait 0.3", "release Left", "wait 0.3");
 		Assert.Equal(X, barrel.transform.position.x, 0);
 
 		// Set down on the ground in front of him, it stays.
 		Do("tap Special", "wait 1");
 		Assert.False(Hero.IsCarryingBarrel());
-		Assert.Equal(X - 0.75f, barrel.transform.position.x, 3);
+		Assert.Equal(X + 0.75f, barrel.transform.position.x, 3);
 		Assert.Equal(Floor, barrel.transform.position.y, 3);
 		Assert.True(UI.coreUI.attackButton.gameObject.activeSelf);
 
-		// Set down on an exploder, it blows up and leaves its loot.
-		Engine.Build(() => Kit.BarrelExploder(null, 12, Floor));
-		Do("tap Special", "wait 1.1", "hold Right", "wait 0.2", "release Right", "wait 0.1");
+		// Set down on the exploder, it blows up and leaves its loot.
+		Do("tap Special", "wait 1.1", "hold Right", "wait 0.8", "release Right", "wait 0.1");
 		Assert.Equal("Drop", Label);
 		int coins = Levels.GetCoins();
 		Do("tap Special", "wait 0.1");
@@ -217,19 +206,11 @@ public class ObjectTests : Play
 	[Fact]
 	public void MageLevitatesAndTeleportsHimselfAndBarrels()
 	{
-		EnterLevel(1);
-		Become(CharacterClass.Mage);
-		Teleporter[] barrelPair = null;
-		Barrel barrel = null;
-		Engine.Build(() =>
-		{
-			// A barrel stands on the first of a pair; the hero stands between two pairs.
-			barrelPair = Kit.Teleporters(null, 12.8f, 6, Floor);
-			barrel = Kit.Barrel(null, 12.8f, Floor);
-			barrel.attachedBarrelDropOffPoint = barrelPair[0];
-			barrelPair[0].attachedBarrel = barrel;
-			Kit.Teleporters(null, 16, 3, Floor);
-		});
+		EnterAndChange(6, CharacterClass.Mage);
+		Assert.Contains("hud: Mage", Do("look"));
+		Assert.True(Hero.characters[3].gameObject.activeSelf && !Hero.characters[0].gameObject.activeSelf);
+		Teleporter[] pads = Shell.Find("Things").GetComponentsInChildren<Teleporter>(false);
+		Barrel barrel = pads[0].attachedBarrel;
 		Do("wait 0.5");
 		Assert.Equal("Levitate", Label);
 		Do("tap Special", "wait 1");
@@ -238,11 +219,12 @@ public class ObjectTests : Play
 		Do("tap Special", "wait 1");
 		Assert.Equal(Floor, Y, 3);
 
+		// From the pad under the barrel, the barrel goes to the pad's other end.
 		Do("hold Right", "wait 0.2", "release Right", "wait 0.2");
 		Assert.Equal("Teleport", Label);
 		Do("tap Special", "wait 1");
 		Assert.Equal(6, barrel.transform.position.x, 3);
-		Assert.True(barrelPair[1].attachedBarrel == barrel && barrelPair[0].attachedBarrel == null);
+		Assert.True(pads[1].attachedBarrel == barrel && pads[0].attachedBarrel == null);
 
 		// With the barrel on the far side he can't go there: the look tells why.
 		Do("hold Right", "wait 0.2", "release Right", "wait 0.2");
@@ -259,15 +241,14 @@ public class ObjectTests : Play
 	[Fact]
 	public void ThiefSneaksIntoRogueModeAndLeavesItWhenHeAttacks()
 	{
-		EnterLevel(1);
-		Become(CharacterClass.Thief);
+		EnterAndChange(7, CharacterClass.Thief);
+		float x = X;
 		Do("hold Right", "wait 0.4", "release Right");
-		float walked = LevelScene.Start - X;
-		Assert.Equal("None", Label);
+		float walked = x - X;
 
-		// A lever only a rogue can pull stands before him.
-		Door door = null;
-		Engine.Build(() => Kit.Lever(null, X - 0.5f, Floor, null, new[] { door = Kit.Door(null, 3, Floor, false) }, true));
+		// At the lever only a rogue can pull, he stands still until he can sneak.
+		Door door = Shell.Find("Things").GetComponentsInChildren<Door>(false)[1];
+		Assert.Equal("None", Label);
 		Do("wait 0.6");
 		Assert.Equal("Sneak", Label);
 		Do("tap Special", "wait 1.1");
@@ -276,37 +257,51 @@ public class ObjectTests : Play
 		Do("tap Special", "wait 0.6");
 		Assert.True(door.unlocked);
 
-		float x = X;
+		x = X;
 		Do("hold Left", "wait 0.4", "release Left");
 		Assert.True(X - x > walked, "rogue " + (X - x) + ", plain " + walked);
+
+		// Over the pit, the plain lever is not for a rogue; attacking ends rogue mode.
+		Do("hold Right", "wait 0.5", "tap Jump");
+		Assert.True(WaitUntil(() => X < 8.2f, 2));
+		Do("release Right", "wait 0.3");
+		Assert.Equal("None", Label);
 		Do("tap Attack", "wait 0.6");
 		Assert.False(Hero.IsInRogueMode());
+		Assert.Equal("Use", Label);
 	}
 
 	[Fact]
 	public void DruidGlidesAsAnOwlAndSummonsTheImpAtACircle()
 	{
-		EnterLevel(1);
-		Become(CharacterClass.Druid);
+		EnterAndChange(8, CharacterClass.Druid);
 		Druid druid = (Druid)Hero.GetActiveCharacter();
-		Do("tap Jump", "wait 0.3", "tap Jump", "wait 0.3");
-		Assert.Equal("Turn to Owl", Label);
+		Do("hold Right", "wait 0.1", "tap Jump", "wait 0.25", "tap Jump");
+		Assert.True(WaitUntil(() => X < 12.2f, 1));
+		Do("release Right", "wait 1");
+		Assert.Equal(Floor + 2, Y, 3);
+
+		// Jumping off the ledge over the pit, he turns into the owl and glides down across it.
+		Do("hold Right", "wait 0.1", "tap Jump");
+		Assert.True(WaitUntil(() => Label == "Turn to Owl", 1));
 		Do("tap Special");
 		Assert.True(druid.owl.gameObject.activeSelf && !druid.characterRenderer.gameObject.activeSelf);
 		float x = X, y = Y;
 		Do("wait 0.5");
 		Assert.Equal(x - 2.5f, X, 1);
 		Assert.Equal(y - 1, Y, 1);
-		Do("wait 2");
-		Assert.Equal(Floor, Y, 3);
+		Assert.True(WaitUntil(() => Y == Floor, 1.5f));
+		Do("wait 0.1");
 		Assert.True(!druid.owl.gameObject.activeSelf && druid.characterRenderer.gameObject.activeSelf);
 
-		Engine.Build(() => Kit.SummonCircle(null, X - 0.5f, Floor));
-		Do("wait 0.2");
-		Assert.Equal("Summon Doubtling", Label);
-		Do("tap Special", "wait 0.7");
+		// At one circle he summons the imp, which walks back to the other to return to the druid.
+		Assert.True(WaitUntil(() => Label == "Summon Doubtling", 1));
+		Do("release Right", "tap Special", "wait 0.7");
 		Assert.Equal(5, Hero.activeCharacter);
 		Assert.False(UI.coreUI.jumpButton.gameObject.activeSelf || UI.coreUI.attackButton.gameObject.activeSelf);
+		Do("hold Left");
+		Assert.True(WaitUntil(() => X > 6.8f, 4));
+		Do("release Left", "wait 0.1");
 		Assert.Equal("Return to Druid", Label);
 		Do("tap Special", "wait 0.7");
 		Assert.Equal(4, Hero.activeCharacter);
@@ -315,10 +310,9 @@ public class ObjectTests : Play
 	[Fact]
 	public void SpikesAndDemonsTakeHeartsUntilTheHeroDiesAndTheLevelLoadsAgain()
 	{
-		EnterLevel(1);
+		EnterLevel(9);
 		Renderer body = Hero.GetActiveCharacter().characterRenderer;
-		Engine.Build(() => Kit.Spikes(null, X, Floor, true));
-		Do("wait 0.1");
+		Do("hold Left", "wait 0.25", "release Left");
 		Assert.Equal(2, Hero.GetHealth());
 		Assert.Equal(Game.damagedColor, body.material.color);
 		Do("wait 0.2");
@@ -343,14 +337,13 @@ public class ObjectTests : Play
 		for (int i = 0; i < 60 && Hero.GetHealth() > 0; i++) Do("wait 0.02");
 		Assert.Equal(0, Hero.GetHealth());
 		Assert.False(Game.IsGameActive());
-		Assert.Equal(16.8f, X, 3);
 		Do("wait 0.95");
 		Assert.False(UI.loadingUI.panel.gameObject.activeSelf);
 		Do("wait 0.1");
 		Assert.True(UI.loadingUI.panel.gameObject.activeSelf);
 		Do("wait 0.2");
 		Assert.True(first == null);
-		Assert.Equal("Zone1Level1", Application.loadedLevelName);
+		Assert.Equal("Zone1Level9", Application.loadedLevelName);
 		Do("wait 1");
 		Assert.True(Game.IsGameActive());
 		Assert.Equal(3, Hero.GetHealth());
@@ -359,23 +352,17 @@ public class ObjectTests : Play
 	[Fact]
 	public void StandingInASecretPassageShowsTheSecretAndFadesTheFakeBlocks()
 	{
-		EnterLevel(1);
+		EnterLevel(9);
 		Level level = Levels.GetActiveLevel();
-		FakePassage fake = null;
-		Engine.Build(() =>
-		{
-			Kit.SecretPassage(level, 12.5f, Floor, 1);
-			fake = Kit.FakePassage(null, 12, Floor + 1);
-		});
-		Renderer block = fake.passageRender;
-		Do("wait 0.2");
+		Renderer block = Shell.Find("FakePassage").GetComponent<FakePassage>().passageRender;
+		Do("hold Left", "wait 1.2", "release Left", "tap Special", "wait 1");
 		Assert.False(level.secret.activeSelf);
 		Assert.Equal(1, block.material.color.a);
 
-		Do("hold Right", "wait 0.3", "release Right", "wait 0.2");
+		Do("hold Left", "wait 0.8", "release Left", "wait 0.2");
 		Assert.True(level.secret.activeSelf);
 		Assert.Equal(0, block.material.color.a);
-		Do("hold Left", "wait 0.3", "release Left", "wait 0.2");
+		Do("hold Right", "wait 0.8", "release Right", "wait 0.2");
 		Assert.False(level.secret.activeSelf);
 		Assert.Equal(1, block.material.color.a);
 	}
@@ -392,14 +379,15 @@ public class ObjectTests : Play
 	public void CameraFollowsTheHeroZoomsOutInATriggerAndStaysStillOnBossLevels()
 	{
 		// Its height stays in the level's bounds: for 12 rows no lower than -7.
-		EnterLevel(1);
+		EnterLevel(9);
 		Assert.Equal(new Vector3(LevelScene.Start, -7, 0), Game.cameraController.cameraRoot.position);
-		Do("hold Left", "wait 0.5", "release Left");
+		Do("hold Left", "wait 0.1", "release Left");
 		CameraAt(X, -7, 0);
 
-		Engine.Build(() => Kit.ZoomoutTrigger(null, X, Floor, 2, 2));
+		// Before the pit it zooms out.
+		Do("hold Right", "wait 0.4", "release Right");
 		CameraAt(X, -7, 5);
-		Do("hold Right", "wait 0.5", "release Right");
+		Do("hold Left", "wait 0.3", "release Left");
 		CameraAt(X, -7, 0);
 
 		// On a boss level it stays put, wherever the hero goes.

@@ -36,9 +36,10 @@ public abstract class Play : IDisposable
 		Assert.Equal(character, Hero.GetActiveCharacter().characterClass);
 	}
 
-	/// <summary>From the start screen into a level of zone 1, its HUD showing.</summary>
+	/// <summary>From the start screen into a level of zone 1, the level before it done, its HUD showing.</summary>
 	protected static void EnterLevel(int level)
 	{
+		if (level > 1) Levels.CompleteLevel(1, level - 1);
 		Do("tap Start", "wait 1", "tap MenuZone1", "wait 1.5", "tap " + level, "wait 1.5");
 		Assert.True(Game.IsGameActive());
 	}

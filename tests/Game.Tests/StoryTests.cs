@@ -2,7 +2,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-public class StoryTests : Play
+public class StoryTests : Fight
 {
 	const float Floor = LevelScene.FloorTop;
 
@@ -64,7 +64,6 @@ public class StoryTests : Play
 	[Fact]
 	public void AfterLevel5TheMainCutsceneTellsTheStoryStepByStepAndEndsInTheMenu()
 	{
-		Levels.CompleteLevel(1, 4);
 		EnterLevel(5);
 		CompleteLevel();
 		Assert.False(UI.deathUI.nextLevelButton.gameObject.activeSelf);
@@ -108,7 +107,6 @@ public class StoryTests : Play
 	[Fact]
 	public void CutsceneTriggerPlaysItsStepsOverTheHudThenSavesTheDemonFoundAndTurnsOnItsTutorial()
 	{
-		Levels.CompleteLevel(1, 2);
 		EnterLevel(3);
 		Do("tap CloseCutscene", "wait 1.5");
 		Enemy boar = Shell.Find("Boar").GetComponent<Enemy>();
@@ -141,7 +139,6 @@ public class StoryTests : Play
 	[Fact]
 	public void StartCutsceneOverBlackShowsItsLinesAndPictures()
 	{
-		Levels.CompleteLevel(1, 2);
 		EnterLevel(3);
 		GameObject staircase = Core.cutsceneObjects[(int)CutsceneObjects.Staircase];
 		Assert.True(Levels.IsCutsceneOn());
@@ -171,7 +168,6 @@ public class StoryTests : Play
 	[Fact]
 	public void HousesSayTheirTextBeforeOnAndAfterTheirTasksShowTheirRewardsAndTheBakerTakesItsCoins()
 	{
-		Levels.CompleteLevel(1, 3);
 		EnterLevel(4);
 		HouseTrigger[] houses = Shell.Find("Things").GetComponentsInChildren<HouseTrigger>(false);
 		string Visit(int house)
@@ -188,16 +184,23 @@ public class StoryTests : Play
 			Assert.False(houses[i].houseObjectHolder.gameObject.activeSelf);
 		}
 
-		Hero.transform.position = new Vector3(13, Floor, 0);
-		Touch(() => Kit.CharacterChange(null, 0, 0, CharacterClass.Warrior));
-		Touch(() => Kit.Collectable(null, 0, 0, 0));
-		Touch(() => Kit.Collectable(null, 0, 0, 1));
-		Enemy skeleton = Shell.Find("Skeleton").GetComponent<Enemy>();
-		skeleton.Damage(skeleton.GetHealth());
-		Assert.Equal(6, Levels.GetCoins());
+		// Back at the start: the change into the warrior, the key, and past the door two demons
+		// and the scroll; then the coins before the pit.
+		Hero.transform.position = new Vector3(LevelScene.Start, Floor, 0);
+		Do("hold Left", "wait 1.2", "release Left", "tap Special", "wait 1");
+		Assert.Equal(CharacterClass.Warrior, Hero.GetActiveCharacter().characterClass);
+		Enemy[] demons = Shell.Find("Things").GetComponentsInChildren<Enemy>(false);
+		Slay(demons[1]);
+		Vector3 fight = Hero.transform.position;
 		Assert.Contains("Guard: Slay demons for me. (1/2)", Visit(4));
-		Engine.Build(() => skeleton = Kit.Enemy(null, 25, Floor, 0, InitialFacing.LeftFacing));
-		skeleton.Damage(skeleton.GetHealth());
+		Hero.transform.position = fight;
+		Slay(demons[0]);
+		Take(Shell.Find("Scroll").transform);
+		int coins = Levels.GetCoins();
+		Do("hold Right");
+		Assert.True(WaitUntil(() => X < 12.5f, 6));
+		Do("release Right");
+		Assert.Equal(coins + 6, Levels.GetCoins());
 
 		string[] on = { "Smithy: Thank you, strong one!", "Library: You found it!", "Jeweller: What a fine gem!",
 			"Baker: Here is your bread.", "Guard: The road is safer now." };
@@ -208,10 +211,11 @@ public class StoryTests : Play
 			Assert.Contains(on[i], Visit(i));
 			Assert.True(houses[i].houseObjectHolder.gameObject.activeSelf);
 			Assert.Equal(1, houses[i].houseObjectHolder.childCount);
+			if (i == 0) Do("tap Jump", "wait 1"); // the smithy's gem, for the jeweller
 			if (i == 3) Assert.Contains("-5", Hero.playerHudText.Showing);
 		}
-		Assert.Equal(1, Levels.GetCoins());
+		Assert.Equal(coins + 1, Levels.GetCoins());
 		for (int i = 0; i < houses.Length; i++) Assert.Contains(after[i], Visit(i));
-		Assert.Equal(1, Levels.GetCoins());
+		Assert.Equal(coins + 1, Levels.GetCoins());
 	}
 }
