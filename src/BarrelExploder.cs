@@ -31,6 +31,8 @@ public class BarrelExploder : BarrelDropOffPoint
 			newAttack.GetComponent<EnemyAttack>().InitialiseAttack(true);
 				
 			attachedBarrel.DestroyEntity();
+			this.attachedBarrel = null;
+			EnableBoxCollider();
 		}
 	}
 }
