@@ -90,8 +90,9 @@ namespace Host
 			core.cutsceneHolder = Kit.Make("cutsceneHolder", core.transform).transform;
 			core.cutsceneHolder.gameObject.SetActive(false);
 			core.cutsceneBlack = Kit.Add<UISprite>("cutsceneBlack", core.cutsceneHolder);
-			core.cutsceneTitleText = Kit.Label("cutsceneTitleText", core.cutsceneHolder);
-			core.cutsceneChatText = Kit.Label("cutsceneChatText", core.cutsceneHolder);
+			// The boss's lines show in play too, so they sit outside the HUD panel and the cutscene's holder.
+			core.cutsceneTitleText = Kit.Label("cutsceneTitleText", core.transform);
+			core.cutsceneChatText = Kit.Label("cutsceneChatText", core.transform);
 			core.cutsceneMainText = Kit.Label("cutsceneMainText", core.cutsceneHolder);
 			Button(ButtonType.CloseCutscene, core.cutsceneHolder);
 			core.cutsceneObjects = new[] { Kit.Make("None", core.cutsceneHolder), Kit.Make("Staircase", core.cutsceneHolder) };
