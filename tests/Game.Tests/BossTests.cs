@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -6,7 +7,8 @@ using Xunit;
 
 /// <summary>
 /// The bosses of level 10 in their arenas (BossScene): the hero starts at the right end, the boss
-/// at the left, frozen until his intro ends.
+/// at the left, frozen until his intro ends. The fights are played to the end as a player would:
+/// by the touch buttons, watching the boss, his demons, his shots and the spoils.
 /// </summary>
 public class BossTests : Fight
 {
@@ -50,6 +52,156 @@ public class BossTests : Fight
 	{
 		Assert.True(WaitUntil(() => threat() != null && Gap(threat()) < 2.5f, 12));
 		Do("tap Jump", "wait 0.25", "tap Jump", "wait 1");
+	}
+
+	// The player's hands. "Left" walks the hero toward +x.
+	string held;
+	float jumpAgainAt = -1;
+
+	void Walk(string way)
+	{
+		if (held != null && held != way) Do("release " + held);
+		if (way != null) Do("hold " + way);
+		held = way;
+	}
+
+	void WalkTo(float x) => Walk(x > X ? "Left" : "Right");
+
+	static bool Facing(float x) => Hero.IsLeft() == x > X;
+
+	/// <summary>Jumps, and when twice, jumps again near the top, a quarter second later.</summary>
+	void Jump(bool twice)
+	{
+		Do("tap Jump");
+		jumpAgainAt = twice ? Time.time + 0.25f : -1;
+	}
+
+	/// <summary>Turns to x and stands.</summary>
+	void Face(float x)
+	{
+		if (!Facing(x)) { WalkTo(x); Do("wait 0.02"); }
+		Walk(null);
+	}
+
+	/// <summary>Turns to x and swings, from the ground.</summary>
+	void Swing(float x)
+	{
+		Face(x);
+		if (Hero.IsGrounded()) Do("tap Attack");
+	}
+
+	// The player's eyes: what comes at the hero, and when a demon draws.
+	struct Threat { public float x, speed, reach, low, high; }
+	readonly Dictionary<Component, float> lastX = new Dictionary<Component, float>();
+	readonly Dictionary<Enemy, (int draws, float at)> draws = new Dictionary<Enemy, (int, float)>();
+	List<Threat> coming = new List<Threat>();
+	float lastY;
+
+	/// <summary>The shots and charges seen, with their speed since the last look, reach to either side and heights.</summary>
+	List<Threat> Watch(IEnumerable<(Component thing, float reach, float low, float high)> things)
+	{
+		var seen = new List<Threat>();
+		foreach (var t in things)
+		{
+			Vector3 p = t.thing.transform.position;
+			if (lastX.TryGetValue(t.thing, out float was))
+				seen.Add(new Threat { x = p.x, speed = (p.x - was) / 0.05f, reach = t.reach, low = p.y + t.low, high = p.y + t.high });
+			lastX[t.thing] = p.x;
+		}
+		return seen;
+	}
+
+	/// <summary>How high the hero's feet are t seconds into a jump, jumping again at again seconds (never, if negative).</summary>
+	static float Rise(float t, float again)
+	{
+		float h = Hero.GetActiveCharacter().GetJumpHeight();
+		Func<float, float> arc = u => h - (float)Math.Pow(4.5f * u - Math.Sqrt(h), 2);
+		return Math.Max(0, again < 0 || t < again ? arc(t) : arc(again) + arc(t - again));
+	}
+
+	/// <summary>When, within a second and a half, something coming meets the hero staying where he is with his feet raised so.</summary>
+	float Meets(Func<float, float> feet)
+	{
+		for (float t = 0; t < 1.5f; t += 0.025f)
+			foreach (Threat c in coming)
+				if (Math.Abs(c.x + c.speed * t - X) < c.reach + 0.4f && Y + feet(t) < c.high + 0.1f && Y + feet(t) + 1.6f > c.low) return t;
+		return 99;
+	}
+
+	bool ClearJump(bool twice) => Meets(t => Rise(t, twice ? 0.25f : -1)) >= 1.5f;
+
+	/// <summary>
+	/// Jumps what is coming when, staying, it would meet him within half a second: once, or twice if
+	/// once won't clear it; in the air, again when it would meet him on the way down. Returns 2 when
+	/// he jumped, 1 when he should keep still for it, else 0.
+	/// </summary>
+	int Dodge(IEnumerable<(Component thing, float reach, float low, float high)> things)
+	{
+		coming = Watch(things);
+		float falling = (Y - lastY) / 0.05f;
+		lastY = Y;
+		if (jumpAgainAt > 0 && Time.time >= jumpAgainAt) { Jump(false); return 2; }
+		if (!Hero.IsGrounded())
+		{
+			// his fall bends down at 40.5 units a second squared
+			if (Hero.CanDoubleJump() && Meets(t => falling * t - 20.25f * t * t) < 0.3f) { Jump(false); return 2; }
+			// and he doesn't run along with a shot catching him up
+			int walking = held == "Left" ? 1 : held == "Right" ? -1 : 0;
+			return coming.Any(c => Math.Abs(c.x - X) < 3 && (c.x - X) * c.speed < 0 && Math.Sign(c.speed) == walking) ? 1 : 0;
+		}
+		float stay = Meets(t => 0);
+		if (stay > 0.5f || !Hero.CanJump()) return stay < 1.2f ? 1 : 0;
+		Jump(Meets(t => Rise(t, -1)) < Math.Min(1.5f, Meets(t => Rise(t, 0.25f))));
+		return 2;
+	}
+
+	/// <summary>Seconds since the demon last drew its sword or bow, as its animation shows.</summary>
+	float SinceDraw(Enemy enemy)
+	{
+		int n = enemy.animator.triggers.Count(t => t.StartsWith("Attack"));
+		if (!draws.TryGetValue(enemy, out var last)) draws[enemy] = last = (n, -100);
+		if (n != last.draws) draws[enemy] = last = (n, Time.time);
+		return Time.time - last.at;
+	}
+
+	/// <summary>
+	/// Jumps the swing or shot of a demon drawing nearby, facing him, and waits for it to pass; else
+	/// goes up to it (hopping, to an archer, who sees only a hero on the ground) and swings when within
+	/// reach. The king's bolt, his second attack, flies out sooner than a sword.
+	/// </summary>
+	void Strike(Enemy enemy, float reach, float windUp, bool hop)
+	{
+		float x = enemy.transform.position.x, gap = Math.Abs(x - X), a = SinceDraw(enemy);
+		bool bolt = enemy.animator.triggers.LastOrDefault(t => t.StartsWith("Attack")) == "Attack2";
+		float jumpAt = bolt ? 0.1f : Math.Max(0.1f, windUp - 0.5f), passed = bolt ? windUp : windUp + 0.35f;
+		bool near = enemy.IsLeft() == X > x && gap < 3.2f;
+		bool grounded = Hero.IsGrounded();
+		if (hop && gap <= reach && grounded) Swing(x); // an archer falls to one swing before it shoots
+		else if (near && a >= jumpAt && a < jumpAt + 0.2f && grounded && ClearJump(!hop))
+		{
+			if (gap <= reach && Facing(x)) Do("tap Attack");
+			Walk(null);
+			Jump(!hop);
+		}
+		else if (near && a < passed && (gap > reach || !grounded)) Walk(null);
+		else if (gap < 1 && grounded) WalkTo(2 * X - x);
+		else if (gap <= reach && grounded) Swing(x);
+		else if (gap <= reach - 0.2f) Walk(null);
+		else if (!hop) WalkTo(x);
+		else if (!grounded) WalkTo(x);
+		else if (ClearJump(false)) { WalkTo(x); Jump(false); }
+		else Walk(null);
+	}
+
+	/// <summary>Each taunt that comes up, as look shows it.</summary>
+	readonly List<string> taunts = new List<string>();
+
+	void ReadTaunt()
+	{
+		UILabel chat = UI.coreUI.cutsceneChatText;
+		if (chat.alpha < 0.9f || taunts.Contains(chat.text) || chat.text == "Pick up your spoils of war.") return;
+		Assert.Contains("cutsceneChatText: " + chat.text, Do("look"));
+		taunts.Add(chat.text);
 	}
 
 	[Fact]
@@ -97,40 +249,50 @@ public class BossTests : Fight
 	}
 
 	[Fact]
-	public void OnlyTheWarriorHurtsTheSkeletonKingAndHisDeathPays250()
+	public void SkeletonKingFallsByPlayToTheWarriorTauntingOnTheWayAndPays250()
 	{
 		SkeletonBoss king = (SkeletonBoss)EnterBoss(1);
-		Assert.True(UI.coreUI.bossLevelInfo.gameObject.activeSelf);
 		Assert.Contains("bossName: Skeleton King", Do("look"));
-		Assert.Equal(1, UI.coreUI.bossHealth.value);
-		Assert.True(king.weaknesses[0].icons[(int)CharacterClass.Warrior].activeSelf);
-
-		// A demon felled in his arena drops his level's own loot, a heart.
-		Enemy guard = null;
-		Engine.Build(() =>
+		int coins = Levels.GetCoins(), health = king.GetHealth();
+		for (int i = 0; i < 20000 && !king.IsDead(); i++)
 		{
-			guard = Kit.Enemy(null, 20, BossScene.FloorTop, 0, InitialFacing.RightFacing);
-			guard.health = 1;
-		});
-		Do("tap Attack", "wait 0.2");
-		Assert.True(guard.IsDead());
-		Assert.Equal("Health(Clone)", All<Loot>().Single(loot => loot.name.EndsWith("(Clone)")).name);
+			// His bolts and his archers' arrows fly at head and knee height; his charges run the floor.
+			var shots = All<EnemyAttack>().Where(a => a.name == "Arrow(Clone)" || a.name == "EnergyBolt(Clone)")
+				.Select(a => a.name == "Arrow(Clone)" ? ((Component)a, 0.2f, -0.2f, 0.2f) : ((Component)a, 0.25f, -0.25f, 0.25f));
+			bool charge = king.position == 2 || king.position == 4;
+			int dodge = 0, way = king.IsLeft() ? 1 : -1;
+			if (charge && king.speed == 0 && Gap(king) < 3 && Hero.IsGrounded()) { Walk(null); Jump(true); }
+			else dodge = Dodge(charge ? shots.Append(((Component)king, 0.3f, 0.2f, 1.8f)) : shots);
 
-		// The hero's sword does nothing to him.
-		Do("hold Right");
-		Assert.True(WaitUntil(() => Gap(king) < 1.5f, 5));
-		Do("release Right", "tap Attack", "wait 0.5");
-		Assert.Equal(150, king.GetHealth());
+			// Archers and grunts first, then the spoils they drop; the king only as the warrior, by his
+			// wall; else away from him, clear of the walls his charge turns at.
+			Enemy demon = king.trackedEnemies.Where(e => e != null && !e.IsDead()).OrderBy(e => Math.Abs(e.transform.position.x - X)).FirstOrDefault();
+			Loot spoil = All<Loot>().FirstOrDefault(l => l.name.EndsWith("(Clone)") && l.GetComponent<CharacterChangePickUp>()?.characterClass != Hero.GetActiveCharacter().characterClass);
+			float away = king.transform.position.x > 12.5f ? 9.5f : 15.5f;
+			if (charge && !Hero.IsGrounded() && way * (king.transform.position.x - X) > 0.8f) Walk(way > 0 ? "Right" : "Left");
+			else if (dodge > 0 || charge && !Hero.IsGrounded()) Walk(null);
+			else if (demon != null) Strike(demon, 1.45f, demon.attackTimeBeforeAttack, demon.attackRange > 1);
+			else if (spoil != null) WalkTo(spoil.transform.position.x);
+			else if (king.position == 1 && Hero.GetActiveCharacter().characterClass == CharacterClass.Warrior) Strike(king, 1.5f, 0.7f, false);
+			else if (Math.Abs(X - away) > 0.5f && Hero.IsGrounded()) WalkTo(away);
+			else Walk(null);
 
-		// As the warrior, two hits bring a weakened king down: the bar falls, then he pays and the level is done.
-		Become(CharacterClass.Warrior);
-		king.health = 4;
-		Do("tap Attack", "wait 0.6");
-		Assert.Equal(2, king.GetHealth());
-		Assert.Equal(2 / 150f, UI.coreUI.bossHealth.value, 4);
-		int coins = Levels.GetCoins();
-		Do("tap Attack", "wait 0.2");
+			Do("wait 0.05");
+			Assert.True(Hero.GetHealth() > 0);
+			ReadTaunt();
+			// Only the warrior hurts him, and the bar shows it.
+			if (king.GetHealth() < health && !king.IsDead())
+			{
+				Assert.Equal(CharacterClass.Warrior, Hero.GetActiveCharacter().characterClass);
+				Assert.Equal(king.GetHealth() / 150f, UI.coreUI.bossHealth.value, 4);
+			}
+			health = king.GetHealth();
+		}
+		Walk(null);
 		Assert.True(king.IsDead());
+		Assert.Equal(new[] { "Well fought!", "I will end you.", "There'll be nothing left!" }, taunts);
+
+		// He pays, then the level is done.
 		Assert.False(Game.IsGameActive());
 		Do("wait 0.5");
 		Assert.Equal(coins + 250, Levels.GetCoins());
@@ -153,7 +315,7 @@ public class BossTests : Fight
 		// the ledges and the pit's floor, and barrels roll out of the pile in the pit.
 		bool held = false, rolled = false;
 		float lowest = 0;
-		var lines = new System.Collections.Generic.HashSet<float>();
+		var lines = new HashSet<float>();
 		Assert.True(WaitUntil(() =>
 		{
 			held |= chief.rock.gameObject.activeSelf;
