@@ -34,7 +34,16 @@ namespace Host
 				if (!zombie || row < 3 || row > 4) Kit.Block(arena, 23, y);
 				if (zombie && row < 3)
 					for (int x = 3; x < 23; x++)
-						if (x < 10 || x > 16) Kit.Block(arena, x, y);
+						if (x < 10 || x > 16 && row < 2) Kit.Block(arena, x, y);
+			}
+			if (zombie)
+			{
+				// The right ledge's top is one block: his mage and druid barrels land there at x 19.5, and
+				// landing on the seam of two blocks would set down two barrels.
+				GameObject top = Kit.Make("Block", arena, 19.5f, LedgeTop - 0.5f);
+				top.tag = "block";
+				top.layer = 16;
+				Kit.Box<BoxCollider>(top, 1f, false).size = new Vector3(6, 1, 1);
 			}
 			if (zombie) Kit.Player(22, LedgeTop);
 			else Kit.Player(21, FloorTop);

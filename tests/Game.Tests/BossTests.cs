@@ -187,10 +187,19 @@ public class BossTests : Fight
 		else if (gap < 1 && grounded) WalkTo(2 * X - x);
 		else if (gap <= reach && grounded) Swing(x);
 		else if (gap <= reach - 0.2f) Walk(null);
-		else if (!hop) WalkTo(x);
+		else if (!hop) GoTo(x);
 		else if (!grounded) WalkTo(x);
 		else if (ClearJump(false)) { WalkTo(x); Jump(false); }
 		else Walk(null);
+	}
+
+	/// <summary>Goes in on a demon that one hit fells, between its swings, and swings at once.</summary>
+	void Stab(Enemy enemy, float reach)
+	{
+		float x = enemy.transform.position.x, a = SinceDraw(enemy);
+		if (Math.Abs(x - X) <= reach && Hero.IsGrounded()) Swing(x);
+		else if (enemy.IsLeft() == X > x && a >= 0.35f && a < 0.85f && Math.Abs(x - X) < 2.2f) Walk(null);
+		else WalkTo(x);
 	}
 
 	/// <summary>Each taunt that comes up, as look shows it.</summary>
@@ -351,79 +360,157 @@ public class BossTests : Fight
 		Assert.Equal(0, chief.speed);
 	}
 
-	[Fact]
-	public void ZombieChiefOpensHisDoorForABoarWhoseDeathMakesTheHeroAWarrior()
+	// The zombie chief's arena: ledges at either end, the pit between them (x 9.5 to 16.5).
+	ZombieBoss chief;
+	static bool InPit(float x) => x > 9.5f && x < 16.5f;
+	static bool OnLedge => Y > BossScene.FloorTop + 1.5f;
+	List<CharacterChangePickUp> shun = new List<CharacterChangePickUp>();
+
+	/// <summary>
+	/// Walks toward x: down into the pit, leaping over the barrel pile by its left wall; out of it
+	/// with a double jump from beside its wall; and over the chief standing in the way, or over a
+	/// change the hero doesn't want.
+	/// </summary>
+	void GoTo(float x)
 	{
-		ZombieBoss chief = (ZombieBoss)EnterBoss(2);
-		// His attacks from each ledge are cut short: straight into the pit, and at the other end
-		// straight to the door.
-		chief.currentStep = 3;
-		Assert.True(WaitUntil(() => chief.position == 4, 30));
-		chief.currentStep = 3;
-		float closed = chief.door.transform.position.y;
-		Assert.True(WaitUntil(() => chief.shield.activeSelf, 3));
-		Assert.True(chief.door.transform.position.y > closed + 2.9f);
-		Enemy boar = chief.enemySpawner.trackedEnemies.Single();
+		if (Math.Abs(x - X) < 0.15f) { Walk(null); return; }
+		WalkTo(x);
+		if (chief == null || !Hero.IsGrounded()) return;
+		float cx = chief.transform.position.x;
+		Func<float, bool> between = at => (at - X) * (x - X) > 0 && Math.Abs(x - X) > Math.Abs(at - X);
+		bool still = (chief.position == 1 || chief.position >= 4 && chief.position <= 5) && !chief.rock.gameObject.activeSelf;
+		bool inWay = still && Math.Abs(chief.transform.position.y - Y) < 0.5f && between(cx) && Math.Abs(cx - X) < 1.85f;
+		if (inWay && Math.Abs(cx - X) < 1.45f) WalkTo(2 * X - cx); // a run-up to clear him
+		else if (inWay || !OnLedge && !InPit(x) && (x < X ? X - 9.5f < 2.3f : 16.5f - X < 1.6f)) Jump(true);
+		else if (OnLedge && X > 8.3f && X < 9.5f && x > X || shun.Any(c => Math.Abs(c.transform.position.y - Y) < 2
+			&& between(c.transform.position.x) && Math.Abs(c.transform.position.x - X) < 1.3f)) Jump(false);
+	}
 
-		// Behind his shield he can't be hurt.
-		Do("hold Right");
-		Assert.True(WaitUntil(() => Gap(chief) < 1.6f, 2));
-		Do("release Right", "tap Attack", "wait 0.5");
-		Assert.Equal(120, chief.GetHealth());
+	/// <summary>x, or the nearest place beside it clear of the changes the hero doesn't want.</summary>
+	float Clear(float x)
+	{
+		foreach (CharacterChangePickUp c in shun)
+			if (Math.Abs(c.transform.position.x - x) < 1.05f && Math.Abs(c.transform.position.y - Y) < 2)
+				return Math.Clamp(c.transform.position.x + (x > c.transform.position.x ? 1.05f : -1.05f), 2.9f, 22.1f);
+		return x;
+	}
 
-		// The boar out of the door drops the warrior; with it gone he drops his shield, shuts the
-		// door and hops back into the pit.
-		Slay(boar);
-		Assert.True(WaitUntil(() => Hero.GetActiveCharacter().characterClass == CharacterClass.Warrior, 1));
-		Assert.True(WaitUntil(() => chief.position == 6, 3));
-		Assert.False(chief.shield.activeSelf);
-		Assert.True(WaitUntil(() => chief.door.transform.position.y == closed, 1));
-		Assert.True(WaitUntil(() => chief.transform.position.y == BossScene.FloorTop, 3));
-		Assert.True(Hero.GetHealth() > 0);
+	/// <summary>
+	/// Where to wait out a line of falling barrels that has yet to come down on the hero: back past
+	/// its start while there is time, else ahead past its end; null when it can't reach him.
+	/// </summary>
+	float? OutOfLine(List<EnemyAttack> attacks)
+	{
+		var falling = attacks.Where(a => a.name.EndsWith("Barrel(Clone)")).OrderBy(a => -a.transform.position.y).ToList();
+		if (falling.Count == 0) return null;
+		float newest = falling[0].transform.position.x, oldest = falling.Last().transform.position.x;
+		int way = falling.Count > 1 ? Math.Sign(newest - oldest) : newest < 14 ? 1 : -1;
+		float start = way > 0 ? 7.5f : 20.5f, end = way > 0 ? 19.5f : 8.5f;
+		bool above = falling.Any(a => Math.Abs(a.transform.position.x - X) < 0.8f && a.transform.position.y - 0.45f > Y);
+		bool toCome = way * (X - newest) > 0.5f && way * (X - end) < 0.8f;
+		if (!above && !toCome) return X < 6.9f || X > 21.1f ? (float?)null : X;
+		float back = start - way * 1.1f, firstIn = (falling.Last().transform.position.y - 0.45f - Y - 1.5f) / 8;
+		bool begun = falling.Count > 1 && falling.All(a => Math.Abs(a.transform.position.x - start) > 0.1f);
+		return !begun && Math.Abs(X - back) / 3 < firstIn - 0.2f ? back : end + way * 1.3f;
 	}
 
 	[Fact]
-	public void ZombieChiefsWeaknessFollowsHisHealthAndHisDeathPays150()
+	public void ZombieChiefFallsByPlayThroughHisWarriorMageAndDruidWeaknessesTauntingAndPays150()
 	{
-		ZombieBoss chief = (ZombieBoss)EnterBoss(2);
-		// He stays on his ledge. The hero goes down into the pit, breaks the barrel pile there, which
-		// leaves this boss level's own drop, max hearts, and jumps up next to him.
-		chief.stepUntilNextPhase = 10;
-		Do("hold Right");
-		Assert.True(WaitUntil(() => Hero.transform.position.x < 11.4f, 6));
-		Do("release Right", "tap Attack", "wait 0.2");
-		Assert.True(((BarrelSpawner)chief.barrelSpawner).isdead);
-		Assert.Equal("HealthSuper(Clone)", All<Loot>().Single(loot => loot.name.EndsWith("(Clone)")).name);
-		Do("hold Right", "tap Jump", "wait 0.25", "tap Jump");
-		Assert.True(WaitUntil(() => Hero.transform.position.x < 6.6f, 3));
-		Do("release Right");
+		chief = (ZombieBoss)EnterBoss(2);
+		Assert.Contains("bossName: Zombie Chief", Do("look"));
+		var pile = (BarrelSpawner)chief.barrelSpawner;
+		var exploder = All<BarrelExploder>().Single();
+		var weaknesses = new List<int> { 0 };
+		var exploded = new List<CharacterClass>();
+		var classes = new List<CharacterClass>();
+		Barrel onExploder = null;
+		EnemyAttack rock = null;
+		Vector3 aim = Vector3.zero;
+		float thrower = 0;
+		int coins = Levels.GetCoins(), health = chief.GetHealth();
+		for (int i = 0; i < 20000 && !chief.IsDead(); i++)
+		{
+			float cx = chief.transform.position.x;
+			int at = chief.position, weak = chief.GetCurrentWeakness();
+			CharacterClass me = Hero.GetActiveCharacter().characterClass, want = weak == 0 ? me : (CharacterClass)weak;
+			bool hurts = weak == 0 || weak == (int)me;
 
-		// At full health any hero hurts him, and the bar shows it.
-		Do("tap Attack", "wait 0.5");
-		Assert.Equal(119, chief.GetHealth());
-		Assert.Equal(119 / 120f, UI.coreUI.bossHealth.value, 4);
+			// A rock flies at where the hero stood as it left the chief's hand.
+			List<EnemyAttack> attacks = All<EnemyAttack>();
+			EnemyAttack thrown = attacks.FirstOrDefault(a => a.name == "Rock(Clone)");
+			if (thrown != null && thrown != rock) { rock = thrown; aim = Hero.transform.position; thrower = cx; }
+			// He sidesteps it beyond where it comes down or, thrown from close, back under it while it is high.
+			float side = Math.Sign(aim.x - thrower), beyond = Math.Clamp(aim.x + 1.4f * side, 2.9f, 22.1f);
+			if ((Math.Abs(beyond - aim.x) < 1 || Clear(beyond) != beyond) && Math.Abs(aim.x - thrower) > 2.7f && Math.Abs(aim.x - thrower) < 4) beyond = aim.x - 1.6f * side;
 
-		// Below 100 only the warrior does; below 70 only the mage, whose change his barrels then hold.
-		chief.health = 99;
-		Do("tap Attack", "wait 0.5", "tap Attack", "wait 0.5");
-		Assert.Equal(98, chief.GetHealth());
-		Assert.Equal((int)CurrentWeakness.Level1, chief.GetCurrentWeakness());
-		Assert.True(chief.weaknesses[0].icons[(int)CharacterClass.Warrior].activeSelf);
-		Become(CharacterClass.Warrior);
-		chief.health = 69;
-		Do("tap Attack", "wait 0.5", "tap Attack", "wait 0.5");
-		Assert.Equal(67, chief.GetHealth());
-		Assert.Equal((int)CurrentWeakness.Level3, chief.GetCurrentWeakness());
-		Assert.True(WaitUntil(() => chief.activeBarrel != null, 20));
-		Assert.Equal(CharacterClass.Mage, chief.activeBarrel.loot.GetComponent<CharacterChangePickUp>().characterClass);
-		Assert.Equal(19.5f, chief.activeBarrel.transform.position.x, 2);
+			// The changes he needs: into the warrior to carry a barrel, else into the class that hurts the chief.
+			var lying = All<CharacterChangePickUp>().Where(c => c.name.EndsWith("(Clone)") && c.characterClass != me).ToList();
+			Loot change = lying.Where(c => c.characterClass == want || c.characterClass == CharacterClass.Warrior && (!hurts || weak == 0))
+				.Select(c => c.GetComponent<Loot>()).FirstOrDefault();
+			shun = lying.Where(c => c.GetComponent<Loot>() != change).ToList();
+			Loot heart = All<Loot>().FirstOrDefault(l => l.name == "HealthSuper(Clone)");
+			Enemy boar = chief.enemySpawner.trackedEnemies.FirstOrDefault(e => e != null && !e.IsDead());
+			Barrel barrel = chief.activeBarrel, carried = Hero.GetActiveCharacter().attachedBarrel;
+			bool hurt = Hero.GetHealth() < Hero.GetActiveCharacter().GetMaxHealth() - 1;
 
-		// The mage fells him: 150 coins, then the level is complete.
-		Become(CharacterClass.Mage);
-		chief.health = 2;
-		int coins = Levels.GetCoins();
-		Do("tap Attack", "wait 0.6");
+			Dodge(All<Enemy>().Where(e => e.exploder && !e.IsDead()).Select(e => ((Component)e, 2f, 0f, 1f)));
+			float? outOfLine = OutOfLine(attacks);
+			if (outOfLine != null) GoTo(outOfLine.Value);
+			else if (thrown != null && Math.Abs(X - aim.x) < 1.5f) GoTo(beyond);
+			// The heart the pile leaves, fetched while he is on a ledge away from it.
+			else if (heart != null && hurt && (at == 1 && X > cx || (at == 4 || at == 5) && X < cx)) GoTo(heart.transform.position.x);
+			else if (change != null && (change.transform.position.x - cx) * (X - cx) > 0
+				&& (at == 1 || at == 4 || at == 5 || X > 16.5f && change.transform.position.x > 16.5f)) GoTo(change.transform.position.x);
+			// A barrel is carried down to the exploder once he is back on his left ledge.
+			else if (carried != null && at == 1)
+			{
+				if (Hero.activeBarrelDropOffPoint == null) GoTo(exploder.transform.position.x);
+				else { Walk(null); Do("tap Special"); }
+			}
+			else if (carried != null) GoTo(21.5f);
+			// The warrior picks up the barrel of the change he needs once the chief has left the right ledge.
+			else if (!hurts && me == CharacterClass.Warrior && barrel != null && at >= 6)
+			{
+				float bx = barrel.transform.position.x;
+				if (X < bx || Math.Abs(bx - X) > 0.95f) GoTo(bx + 0.75f);
+				else { Face(bx); Do("tap Special"); }
+			}
+			else if (boar != null && OnLedge && X > cx && Math.Abs(boar.transform.position.x - X) < 3 && boar.transform.position.x < 23.6f) Stab(boar, 1.45f);
+			else if (!pile.isdead && (at == 1 || at == 4 || at == 5)) { if (Math.Abs(X - 11.4f) > 0.2f) GoTo(11.4f); else Swing(10); }
+			// On his left ledge he is hit from behind, out of his lines; close by as he holds a rock, to step back as it flies.
+			else if (at == 1 && hurts && X > cx && OnLedge) GoTo(chief.rock.gameObject.activeSelf ? Math.Max(X, 7) : cx - 1.3f);
+			else if (at == 1 && hurts && chief.rock.gameObject.activeSelf) GoTo(cx - 0.8f);
+			else if (at == 1 && hurts && Math.Abs(X - (cx - 1.3f)) > 0.2f) GoTo(cx - 1.3f);
+			else if (at == 1 && hurts) Swing(cx);
+			// Else on his right ledge, right of him, for the boar out of the door; or out of his way.
+			else if (at == 4 || at == 5) GoTo(Clear(20.4f));
+			else if (at == 1 && X < cx) GoTo(cx - 1.3f);
+			else if (at == 1) GoTo(Clear(chief.rock.gameObject.activeSelf ? 20.4f : 21.3f));
+			else GoTo(X > 13 ? Clear(20.4f) : 3.5f);
+
+			Do("wait 0.05");
+			Assert.True(Hero.GetHealth() > 0);
+			ReadTaunt();
+			if (exploder.attachedBarrel != null && exploder.attachedBarrel != onExploder)
+				exploded.Add((onExploder = exploder.attachedBarrel).loot.GetComponent<CharacterChangePickUp>().characterClass);
+			if (classes.LastOrDefault() != Hero.GetActiveCharacter().characterClass) classes.Add(Hero.GetActiveCharacter().characterClass);
+			// Only the class of his weakness hurts him, and his weakness follows his health.
+			if (chief.GetHealth() < health && !chief.IsDead()) Assert.True(weak == 0 || weak == (int)Hero.GetActiveCharacter().characterClass);
+			if (chief.GetCurrentWeakness() != weaknesses.Last()) weaknesses.Add(chief.GetCurrentWeakness());
+			health = chief.GetHealth();
+		}
+		Walk(null);
 		Assert.True(chief.IsDead());
+		Assert.Equal(new[] { 0, (int)CharacterClass.Warrior, (int)CharacterClass.Mage, (int)CharacterClass.Druid, 0 }, weaknesses);
+		// The boar's death made the hero a warrior, who set the mage's barrel and then the druid's on the
+		// one exploder; each blew up, and its change made the hero that class.
+		Assert.Equal(new[] { CharacterClass.Mage, CharacterClass.Druid }, exploded.Distinct());
+		Assert.Equal(new[] { CharacterClass.Warrior, CharacterClass.Mage, CharacterClass.Druid }, classes.Distinct());
+		Assert.Equal(new[] { "You no kill me!", "You strong, Boy!", "Rarrrrrrgh!" }, taunts);
+
+		// He pays, then the level is done.
+		Do("wait 0.5");
 		Assert.Equal(coins + 150, Levels.GetCoins());
 		Do("wait 3");
 		Assert.True(UI.deathUI.panel.gameObject.activeSelf);
