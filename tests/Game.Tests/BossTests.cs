@@ -24,29 +24,6 @@ public class BossTests : Fight
 		return boss;
 	}
 
-	/// <summary>Walks up to the demon and swings until it falls.</summary>
-	static void Slay(Enemy demon)
-	{
-		for (int i = 0; i < 60 && !demon.IsDead(); i++)
-		{
-			float dx = demon.transform.position.x - Hero.transform.position.x;
-			string way = dx > 0 ? "Left" : "Right";
-			if (Math.Abs(dx) > 1.2f) Do("hold " + way, "wait 0.1", "release " + way);
-			else if (Hero.IsLeft() != dx > 0) Do("hold " + way, "wait 0.02", "release " + way);
-			else Do("tap Attack", "wait 0.5");
-		}
-	}
-
-	/// <summary>Walks over the thing until it is picked up.</summary>
-	static void Take(Component thing)
-	{
-		for (int i = 0; i < 80 && thing != null; i++)
-		{
-			string way = thing.transform.position.x > Hero.transform.position.x ? "Left" : "Right";
-			Do("hold " + way, "wait 0.05", "release " + way);
-		}
-	}
-
 	/// <summary>Double-jumps over the bolt or the charge when it comes within reach.</summary>
 	static void JumpOver(Func<Component> threat)
 	{

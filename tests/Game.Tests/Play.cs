@@ -28,14 +28,6 @@ public abstract class Play : IDisposable
 	protected static float X => Hero.transform.position.x;
 	protected static float Y => Hero.transform.position.y;
 
-	/// <summary>Puts a pickup where the hero stands that makes him that character.</summary>
-	protected static void Become(CharacterClass character)
-	{
-		Engine.Build(() => Kit.CharacterChange(null, X, Y, character));
-		Do("wait 0.1");
-		Assert.Equal(character, Hero.GetActiveCharacter().characterClass);
-	}
-
 	/// <summary>From the start screen into a level of zone 1, the level before it done, its HUD showing.</summary>
 	protected static void EnterLevel(int level)
 	{
