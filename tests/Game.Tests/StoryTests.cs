@@ -64,8 +64,13 @@ public class StoryTests : Fight
 	[Fact]
 	public void AfterLevel5TheMainCutsceneTellsTheStoryStepByStepAndEndsInTheMenu()
 	{
+		// Played to the exit: the guard struck between his swings, the pit double-jumped, then a
+		// run over the archer's arrow and the archer and past the minions.
 		EnterLevel(5);
-		CompleteLevel();
+		Do("wait 0.8", "hold Right", "wait 0.2", "release Right", "tap Attack", "wait 0.95", "hold Right", "tap Jump",
+			"wait 0.3", "tap Jump", "wait 1", "tap Jump", "wait 0.4", "tap Jump", "wait 2");
+		Assert.Equal(1, PlayerPrefs.GetInt("zone1level5completed"));
+		Assert.Equal(2, Hero.GetHealth());
 		Assert.False(UI.deathUI.nextLevelButton.gameObject.activeSelf);
 		Do("tap CompleteMenu", "wait 2");
 		Assert.Equal("MainCutscene", Application.loadedLevelName);
