@@ -11,8 +11,8 @@ public class Chest : GameMaster
 
 	void Start()
 	{
-		// Subscribed in both Start and OnEnable and removed in OnDisable and OnDestroy; each add
-		// is meant to be matched by a remove.
+		// OnEnable has already subscribed; that one is dropped first, so a reset runs Initialize once.
+		GetLevelManager().levelManagerReset -= Initialize;
 		GetLevelManager().levelManagerReset += Initialize;
 	}
 

@@ -32,6 +32,8 @@ public class CutsceneBlackBackground : CutsceneObject
 
 	public override void EndCutscene(bool quitEarly)
     {
+		// Stops any pending step, so no line shows during the end wait.
+		StopAllCoroutines();
 		StartCoroutine(EndCutsceneIEnumerator(quitEarly));
     }
 

@@ -57,7 +57,10 @@ public class Druid : PlayerCharacter
 
 	public override void CharacterSpecificDamage()
 	{
-		this.TurnFloatOff();
+		if (this.isOwl)
+		{
+			this.TurnFloatOff();
+		}
 	}
 
 	public override void CharacterSpecificUpdateCheck()

@@ -923,11 +923,10 @@ public class Enemy : GameEntity
 
 		//animation plays and attack happens before this coroutine resets.
 		//stops an enemy walking forward before an attack animation and attack finishes.
+		SetAttacking(false);
 
 		if(WithinRangeOfPlayer() && !IsDead())
 		{
-			SetAttacking(false);
-
 			if(patrol == PatrolType.HitandRun)
 			{
 				ChangeDirection();
@@ -1266,7 +1265,7 @@ public class Enemy : GameEntity
 			}
 		}
 		//remove any stationary charge giving enemies
-		if(speed != 0)
+		else if(speed != 0)
 		{
 			if(patrol == PatrolType.HitandRun)
 			{
@@ -1656,12 +1655,18 @@ public class Enemy : GameEntity
 		//candrop is both allowing the enemy to leave a block and whether a block should exist
 		Vector3 checkPosition = GetPositionInfrontOfEnemy(new Vector3(0.5f, 0f, 0f));
 
+		if(!forward)
+		{
+			//behind us
+			checkPosition = GetPositionBehindEnemy(new Vector3(0.5f, 0f, 0f));
+		}
+
 		//check if there is a block in the layer ahead of the enemy
 		Collider[] hitColliders = Physics.OverlapSphere(checkPosition, 0.3f, blockMask);
 
-		// The probes are 0.5 units ahead at foot level and 1 and 2 units below. Ground within 1
-		// unit is always walkable, ground at 2 needs SmallDrop or UnlimitedDrop, and no ground at
-		// all needs UnlimitedDrop.
+		// The probes are 0.5 units ahead (behind when moving backwards) at foot level and 1 and 2
+		// units below. Ground within 1 unit is always walkable, ground at 2 needs SmallDrop or
+		// UnlimitedDrop, and no ground at all needs UnlimitedDrop.
 		if(hitColliders.Length == 0)
 		{
 			Collider[] hitColliders2 = Physics.OverlapSphere(checkPosition + new Vector3(0,-1,0), 0.3f, blockMask);

@@ -171,9 +171,9 @@ public class EnemyAttack : GameMaster {
 				if (curveAttack) {
 					Vector3 position = startPositon;
 					
-					// timePercentage runs 0 to 1 over the flight; the sine term is 0 at both ends
-					// and peaks at fYFactor (4 units) halfway.
-					float timePercentage = crntTime / normalisedDestroyTime;
+					// timePercentage runs 0 to 1 over the whole life, wind-up included; the sine
+					// term is 0 at both ends and peaks at fYFactor (4 units) halfway.
+					float timePercentage = crntTime / (delayInit + normalisedDestroyTime);
 					position.x += v3Delta.x * timePercentage;
 					position.y += v3Delta.y * timePercentage + Mathf.Sin (timePercentage * Mathf.PI) * fYFactor;
 					position.z += v3Delta.z * timePercentage + Mathf.Sin (timePercentage * Mathf.PI) * fZFactor;

@@ -11,8 +11,8 @@ public class EnemyHitArea : GameMaster {
 	private bool playerInSpikes;
 
 	/// <summary>
-	/// Repeats every 0.05 seconds for the object's lifetime; each player entry starts another loop,
-	/// so damage can stack across entries.
+	/// Repeats every 0.05 seconds while the player is inside; leaving stops the loop and each entry
+	/// starts a new one.
 	/// </summary>
 	private IEnumerator CheckForPlayerIEnumerator ()
 	{
@@ -38,6 +38,7 @@ public class EnemyHitArea : GameMaster {
 		if (collider.gameObject.tag == "player") {
 			if (collider.GetComponent<Player> ()) {
 				playerInSpikes = false;
+				StopAllCoroutines ();
 			}
 		}
 	}

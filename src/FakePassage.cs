@@ -11,8 +11,8 @@ public class FakePassage : GameMaster {
 
 	private void Start ()
 	{
-		// Also subscribed in OnEnable, so an enabled object can hold two subscriptions and get two
-		// calls per event.
+		// Also subscribed in OnEnable; that one is dropped first, so there is only one subscription.
+		GetLevelManager ().hidePassage -= ShowPassage;
 		GetLevelManager ().hidePassage += ShowPassage;
 		if (passageRender) {
 			if (passageColoured) {

@@ -15,7 +15,8 @@ public class HouseTrigger : GameTrigger
 	void Start(){
 		
 		// Initialization waits for the level manager's reset event rather than running directly in
-		// Start.
+		// Start. OnEnable's subscription is dropped first, so there is only one.
+		GetLevelManager().levelManagerReset -= Initialize;
 		GetLevelManager().levelManagerReset += Initialize;
 		
 	}
@@ -38,6 +39,7 @@ public class HouseTrigger : GameTrigger
 	void Initialize(){
 		// The init flag makes repeated reset events set up the HUD text and reward only once.
 		if(!init){
+			init = true;
 			
 			//Set up HUD text
 			hudText = GetHudTextManager().AddHouseText(hudTextHolder).GetComponent<HouseHudText>();
@@ -53,7 +55,7 @@ public class HouseTrigger : GameTrigger
 						//Is a diamond
 						if(reward.collectableNumber == 1){
 							// A diamond already unlocked for this level marks the house triggered
-							// and skips spawning the reward again; init stays false in that case.
+							// and skips spawning the reward again.
 							if(GetLevelManager().IsDiamondUnlocked(GetActiveLevel().zoneNumber, GetActiveLevel().levelNumber, 1)){
 								triggered = true;
 								return;
@@ -80,8 +82,6 @@ public class HouseTrigger : GameTrigger
 				// The reward is spawned hidden and shown only when the house is triggered.
 				houseObjectHolder.gameObject.SetActive(false);
 			}
-			
-			init = true;
 		}
 		
 	}

@@ -12,7 +12,7 @@ public class Impling : PlayerCharacter
 			
 			ShowSummonSplat(summonCircle.transform);
 		
-			// Summoning switches the player to character 4 and transforms into the imp.
+			// Summoning switches the player back to character 4, the druid, with the change's pause.
 			GetActivePlayer().ChangeCharacter(4);
 			GetActivePlayer().TransformToImp();
 			

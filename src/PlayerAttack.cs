@@ -158,7 +158,7 @@ public class PlayerAttack : GameMaster {
 				Destroy(gameObject);
 			}
 
-			if(destroyWhenHitFloor && collider.gameObject.tag == "block" | collider.gameObject.tag == "interactiveobject")
+			else if(destroyWhenHitFloor && collider.gameObject.tag == "block" | collider.gameObject.tag == "interactiveobject")
 			{
 				DestroyAttack();
 			}

@@ -360,7 +360,7 @@ public class SkeletonBoss : Enemy
 
     void SummonSkeletonGrunt()
     {
-        SummonSkeleton(skeletonGrunt,IsLeft(), position5, IsLeft());
+        SummonSkeleton(skeletonGrunt,IsLeft(), position5, true);
     }
 
     /// <summary>

@@ -215,6 +215,12 @@ public class SoundManager : GameMaster
             {
                 yield return new WaitForSeconds(0.05f);
 
+                // Turning music off stops the ramp.
+                if (IsMusicOn() == false)
+                {
+                    yield break;
+                }
+
                 // Ramps 0 to 0.55 over 0.6 s, then settles at the 0.6 music level.
                 mainAudioSource.volume = i * 0.05f;
             }

@@ -33,8 +33,8 @@ public class Spikes : GameMaster {
 
         yield return new WaitForSeconds(0.05f);
 
-        // Damage repeats every 0.05 s while inside; a new loop starts on every enter and none
-        // stop, so re-entering adds ticks.
+        // Damage repeats every 0.05 s while inside; leaving stops the loop and entering starts a
+        // new one.
         StartCoroutine(CheckForPlayerIEnumerator());
     }
 
@@ -58,6 +58,7 @@ public class Spikes : GameMaster {
             if (collider.GetComponent<Player>())
             {
                 playerInSpikes = false;
+                StopAllCoroutines();
             }
         }
     }

@@ -265,6 +265,8 @@ public class BossTests : Fight
 
 			Do("wait 0.05");
 			Assert.True(Hero.GetHealth() > 0);
+			// A grunt comes alone, the last of his wave, so he carries a change of hero.
+			Assert.All(king.trackedEnemies.Where(e => e != null && e.enemyData == king.skeletonGrunt.enemyData), grunt => Assert.NotNull(grunt.lootOverride));
 			ReadTaunt();
 			// Only the warrior hurts him, and the bar shows it.
 			if (king.GetHealth() < health && !king.IsDead())

@@ -56,7 +56,7 @@ public class EnemyTests : Fight
 	public void EnemiesWalkTurnStopAndDropAsTheyAreSet()
 	{
 		EnterLevel(1);
-		Enemy walker = null, turner = null, idler = null, dropper = null, watcher = null;
+		Enemy walker = null, turner = null, idler = null, dropper = null, watcher = null, backer = null;
 		Engine.Build(() =>
 		{
 			walker = Kit.Enemy(null, 26, Floor, 0, InitialFacing.LeftFacing);
@@ -68,11 +68,15 @@ public class EnemyTests : Fight
 			watcher = Kit.Enemy(null, 21, Floor, 0, InitialFacing.LeftFacing);
 			watcher.facePlayer = true;
 			watcher.speed = 0;
+			backer = Kit.Enemy(null, 3, Floor, 0, InitialFacing.LeftFacing);
+			backer.cantMove = WhenCantMove.ChangeMoveDirection;
 		});
+		backer.SetForward(false);
 		Assert.True(walker.IsLeft());
 
 		// Left means +x: the walker went to the wall and came back; at the gap's ledge one turned,
-		// one stopped and one walked off. The watcher turned to the hero.
+		// one stopped and one walked off. The watcher turned to the hero. The backer backed up to the
+		// level's edge and walks on forward.
 		Do("wait 6");
 		Assert.True(walker.IsRight());
 		Assert.InRange(walker.transform.position.x, 24, 28.5f);
@@ -84,6 +88,8 @@ public class EnemyTests : Fight
 		Assert.True(dropper.transform.position.y < Floor - 3);
 		Assert.True(watcher.IsRight());
 		Assert.Equal(21, watcher.transform.position.x, 2);
+		Assert.InRange(backer.transform.position.x, 2, 4);
+		Assert.Equal(Floor, backer.transform.position.y, 2);
 	}
 
 	/// <summary>The demon of that name in the level.</summary>
@@ -140,6 +146,24 @@ public class EnemyTests : Fight
 		Assert.InRange(last, 16.5f, 17.5f);
 		Assert.Equal(health, Hero.GetHealth());
 		Assert.True(WaitUntil(() => Hero.GetHealth() == health - 1, 3));
+	}
+
+	[Fact]
+	public void AGuardSwingsAgainWhenTheHeroComesBackFromOutOfHisRangeMidSwing()
+	{
+		EnterLevel(5);
+		Enemy guard = Shell.Find("Things").GetComponentsInChildren<Enemy>(false)[1];
+		Do("hold Right", "wait 0.2", "release Right");
+		Assert.True(WaitUntil(() => guard.IsAttacking(), 2));
+
+		// High above, over 20 units away, while he swings; then back.
+		Vector3 spot = Hero.transform.position;
+		int swings = guard.animator.triggers.Count;
+		Hero.transform.position = spot + new Vector3(0, 60, 0);
+		Do("wait 1.2");
+		Assert.Equal(swings, guard.animator.triggers.Count);
+		Hero.transform.position = spot;
+		Assert.True(WaitUntil(() => guard.animator.triggers.Count > swings, 1.5f));
 	}
 
 	[Fact]
