@@ -1265,7 +1265,7 @@ public class Enemy : GameEntity
 			}
 		}
 		//remove any stationary charge giving enemies
-		else if(speed != 0)
+		if(speed != 0)
 		{
 			if(patrol == PatrolType.HitandRun)
 			{
