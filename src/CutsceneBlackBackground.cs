@@ -52,8 +52,6 @@ public class CutsceneBlackBackground : CutsceneObject
 
         //Wait for cutscene to fully hide then destroy the gameobject
         yield return new WaitForSeconds(1f);
-        // Stops any pending Cutscene step so it cannot run after the object is destroyed.
-        StopAllCoroutines();
 
 		if (tutorialTriggerToActivate != null){
 			tutorialTriggerToActivate.gameObject.SetActive(true);
