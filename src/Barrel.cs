@@ -25,7 +25,7 @@ public class Barrel : GameEntity
 			// Loot appears half a unit above the barrel's position.
 			Instantiate(loot, transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
 		}
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 
 	}
 	

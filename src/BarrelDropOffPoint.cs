@@ -71,15 +71,15 @@ public class BarrelDropOffPoint : GameMaster
 	/// <summary>
 	/// Both sides of the link are cleared before the hook runs, then the trigger is re-enabled.
 	/// </summary>
-	public void PickedUpBarrel(Barrel newAttachedBarrel)
+	public void PickedUpBarrel(Barrel barrel)
 	{
-		newAttachedBarrel.attachedBarrelDropOffPoint = null;
+		barrel.attachedBarrelDropOffPoint = null;
 		attachedBarrel = null;
-		PickedUpBarrelSpecific(newAttachedBarrel);
+		PickedUpBarrelSpecific(barrel);
 		boxCollider.enabled = true;
 	}
 	
-	public virtual void PickedUpBarrelSpecific(Barrel newAttachedBarrel)
+	public virtual void PickedUpBarrelSpecific(Barrel barrel)
 	{}
 	
 	public void EnableBoxCollider()

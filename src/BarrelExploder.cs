@@ -5,33 +5,33 @@ public class BarrelExploder : BarrelDropOffPoint
 {
 	public EnemyAttack explosion;
 	
-	public override void DroppedOffBarrelSpecific(Barrel attachedBarrel)
+	public override void DroppedOffBarrelSpecific(Barrel barrel)
 	{
 		// Only barrels carrying loot explode.
-		if (attachedBarrel.loot != null)
+		if (barrel.loot != null)
 		{
-			StartCoroutine(ExplodeBarrel(attachedBarrel));
+			StartCoroutine(ExplodeBarrel(barrel));
 		}
 	}
 
 
-	public override void PickedUpBarrelSpecific(Barrel attachedBarrel)
+	public override void PickedUpBarrelSpecific(Barrel barrel)
 	{
 		// Picking up cancels a pending explosion, and every other coroutine on this component.
 		StopAllCoroutines();
 	}
 	
-	IEnumerator ExplodeBarrel(Barrel attachedBarrel)
+	IEnumerator ExplodeBarrel(Barrel barrel)
 	{
 		yield return new WaitForSeconds(0.2f);
 		// Checked again after the 0.2 s delay: the barrel must still sit here and still hold loot.
-		if (attachedBarrel.attachedBarrelDropOffPoint == this && attachedBarrel.loot != null)
+		if (barrel.attachedBarrelDropOffPoint == this && barrel.loot != null)
 		{
 			Transform newAttack = (Transform)Instantiate(explosion.transform, transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
 			newAttack.GetComponent<EnemyAttack>().InitialiseAttack(true);
 				
-			attachedBarrel.DestroyEntity();
-			this.attachedBarrel = null;
+			barrel.DestroyEntity();
+			attachedBarrel = null;
 			EnableBoxCollider();
 		}
 	}

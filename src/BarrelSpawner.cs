@@ -34,10 +34,10 @@ public class BarrelSpawner : EnemySpawner
 	
 	public override void AnimateSpawn()
 	{
-        StartCoroutine(AnimateDoor());
+        StartCoroutine(AnimateBarrelRoll());
     }
 	
-	IEnumerator AnimateDoor()
+	IEnumerator AnimateBarrelRoll()
 	{
         // The barrel shows and rolls now. The enemy spawns after spawnBarrelTime unless the
         // spawner died meanwhile.

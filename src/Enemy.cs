@@ -308,11 +308,11 @@ public class Enemy : GameEntity
 	/// </summary>
 	float ChangeOffsetValue(float currentValue, float targetValue)
 	{
-		float speed = 2f;
+		float offsetSpeed = 2f;
 
 		if(currentValue < targetValue)
 		{
-			currentValue += speed * Time.deltaTime;
+			currentValue += offsetSpeed * Time.deltaTime;
 
 			if(currentValue > targetValue)
 			{
@@ -321,7 +321,7 @@ public class Enemy : GameEntity
 		}
 		else
 		{
-			currentValue -= speed * Time.deltaTime;
+			currentValue -= offsetSpeed * Time.deltaTime;
 
 			if(currentValue < targetValue)
 			{
@@ -373,23 +373,19 @@ public class Enemy : GameEntity
 	{
 		Vector3 moveDir = Vector3.zero;
 
-		bool canJump = false;
+		bool isJumping = false;
 
 		if(!IsDead())
 		{
 			//no other force is jumping
 			if(CanJump() && jump.IsJumping())
 			{
-				canJump = true;
-			}
-
-			if(CanCharge())
-			{
+				isJumping = true;
 			}
 		}
 
 		//if enemy is falling add gravity
-		if(isFalling && !isClimbing && !canJump)
+		if(isFalling && !isClimbing && !isJumping)
 		{
 			moveDir.y -= gravity;
 
@@ -559,7 +555,6 @@ public class Enemy : GameEntity
 			controller.transform.forward = leftDirection;
 		}
 		
-		//no else if here
 		else
 		{
 			controller.transform.forward = rightDirection;
@@ -744,7 +739,7 @@ public class Enemy : GameEntity
 
 	bool CanAttack()
 	{
-		bool CanAttack = true;
+		bool canAttack = true;
 
 		if(!hasAnAttack)
 		{
@@ -753,15 +748,15 @@ public class Enemy : GameEntity
 
 		if(IsAttacking())
 		{
-			CanAttack = false;
+			canAttack = false;
 		}
 
 		if(GetActivePlayer().IsInRogueMode() && !exploder)
 		{
-			CanAttack = false;
+			canAttack = false;
 		}
 
-		return CanAttack;
+		return canAttack;
 	}
 
 	public void Attack()
@@ -815,11 +810,11 @@ public class Enemy : GameEntity
 	}
 	
 
-	public Vector3 GetPositionInfrontOfEnemySupplyDirection(Vector3 modifier, bool left)
+	public Vector3 GetPositionInfrontOfEnemySupplyDirection(Vector3 modifier, bool facingLeft)
 	{
 		Vector3 positionInFront = new Vector3(0f, 0f, 0f);
 		
-		if(left)
+		if(facingLeft)
 		{
 			positionInFront = new Vector3(controller.radius + modifier.x, modifier.y, modifier.z);
 		}
@@ -836,22 +831,21 @@ public class Enemy : GameEntity
 
 	public Vector3 GetPositionBehindEnemy(Vector3 modifier)
 	{
-		Vector3 positionInFront = new Vector3(0f, 0f, 0f);
+		Vector3 positionBehind = new Vector3(0f, 0f, 0f);
 		
 		if(IsLeft())
 		{
-			positionInFront = new Vector3((controller.radius + modifier.x) * -1, modifier.y, modifier.z);
+			positionBehind = new Vector3((controller.radius + modifier.x) * -1, modifier.y, modifier.z);
 		}
 		
-		//no else if here
 		if(IsRight())
 		{
-			positionInFront = new Vector3(controller.radius + modifier.x, modifier.y, modifier.z);
+			positionBehind = new Vector3(controller.radius + modifier.x, modifier.y, modifier.z);
 		}
 		
-		positionInFront = positionInFront + transform.position + new Vector3(0f, (controller.center.y - (controller.height / 2)) + 0.5f, 0f);
+		positionBehind = positionBehind + transform.position + new Vector3(0f, (controller.center.y - (controller.height / 2)) + 0.5f, 0f);
 
-		return positionInFront;
+		return positionBehind;
 	}
 
 	public override void Damage(int damage)
@@ -912,9 +906,9 @@ public class Enemy : GameEntity
 
 			GetSoundManager().PlaySound(GetComponent<AudioSource>(), attackSound, SoundVolume.Loud);
 
-			Vector3 newPostion = GetPositionInfrontOfEnemySupplyDirection(attackOffset, isLeft);
+			Vector3 newPosition = GetPositionInfrontOfEnemySupplyDirection(attackOffset, isLeft);
 
-			Transform newAttack = (Transform) Instantiate(enemyAttack.transform, newPostion, Quaternion.identity);
+			Transform newAttack = (Transform) Instantiate(enemyAttack.transform, newPosition, Quaternion.identity);
 
 			newAttack.GetComponent<EnemyAttack>().InitialiseAttack(isLeft);
 		}
@@ -990,7 +984,7 @@ public class Enemy : GameEntity
 
 		if(countTowardsKillCount)
 		{
-			GetLevelManager().AddMonstersKilled((1));
+			GetLevelManager().AddMonstersKilled(1);
 
 			//add to specific kills tally
 			if(GetActiveLevel().specificMonsterTarget != null)
@@ -1146,7 +1140,6 @@ public class Enemy : GameEntity
 				controller.transform.forward = leftDirection;
 			}
 			
-			//no else if here
 			else
 			{
 				controller.transform.forward = rightDirection;
@@ -1194,7 +1187,6 @@ public class Enemy : GameEntity
 							controller.transform.forward = leftDirection;
 						}
 						
-						//no else if here
 						else
 						{
 							controller.transform.forward = rightDirection;
@@ -1218,7 +1210,6 @@ public class Enemy : GameEntity
 						controller.transform.forward = leftDirection;
 					}
 					
-					//no else if here
 					else
 					{
 						controller.transform.forward = rightDirection;
@@ -1342,14 +1333,14 @@ public class Enemy : GameEntity
 						if(hitColliders.Length > 0)
 						{
 							//line of sight check. prevents them from attacking through walls
-							Vector3 direction3 = hitColliders[0].transform.position - transform.position;
-							float distance = direction3.magnitude;
+							Vector3 directionToTarget = hitColliders[0].transform.position - transform.position;
+							float distance = directionToTarget.magnitude;
 							
 							RaycastHit hit;
 							
 							// Only the first overlapping collider gets the line-of-sight ray, and
 							// the ray starts at the transform position, not at the sample point.
-							if(!Physics.Raycast(transform.position, direction3, out hit, distance, blockMask))
+							if(!Physics.Raycast(transform.position, directionToTarget, out hit, distance, blockMask))
 							{
 								//if in attack range only attack
 								Attack();
@@ -1379,18 +1370,18 @@ public class Enemy : GameEntity
 					// The line attack is already one-directional.
 					if(onlyAttackInFront)
 					{
-						float x2 = hitColliders[0].transform.position.x - transform.position.x;
+						float targetOffsetX = hitColliders[0].transform.position.x - transform.position.x;
 
 						if(IsLeft())
 						{
-							if(x2 < 0)
+							if(targetOffsetX < 0)
 							{
 								return;
 							}
 
 						}else
 						{
-							if(x2 > 0)
+							if(targetOffsetX > 0)
 							{
 								return;
 							}
@@ -1640,7 +1631,6 @@ public class Enemy : GameEntity
 			}
 		}
 		
-		//no else if here
 		return false;
 	}
 

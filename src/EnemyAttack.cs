@@ -9,17 +9,17 @@ public class EnemyAttack : GameMaster {
 
 	[HideInInspector]
 	public float destoyTime = 1;
-	private float crntTime;
+	private float elapsedTime;
 	[HideInInspector]
 	public Vector3 moveSpeed;
 	public bool targetPlayer, curveAttack;
 	[HideInInspector]
 	public bool damageOnImpact = true, destroyWhenHitFloor, destroyOnImpact = true, rotateAttack;
-	private int modifier = 1;
+	private int directionSign = 1;
 	[HideInInspector]
 	public float delayInit;
-	private Vector3 targetPositon = new Vector3(0, 0, 0);
-	private Vector3 startPositon = new Vector3(0, 0, 0);
+	private Vector3 targetPosition = new Vector3(0, 0, 0);
+	private Vector3 startPosition = new Vector3(0, 0, 0);
 	private float fYFactor = 4, fZFactor;
 	private Vector3 v3Delta = new Vector3(0, 0, 0);
 	private float normalisedDestroyTime;
@@ -41,7 +41,7 @@ public class EnemyAttack : GameMaster {
 
 	public AudioClip[] impactSound;
 	/// <summary>
-	/// left=false flips horizontal movement via modifier; rotateAttack also turns the object 180
+	/// left=false flips horizontal movement via directionSign; rotateAttack also turns the object 180
 	/// degrees and negates moveSpeed.
 	/// </summary>
 	public void InitialiseAttack (bool left)
@@ -49,7 +49,7 @@ public class EnemyAttack : GameMaster {
 		SetTargetPosition ();
 
 		if (!left) {
-			modifier = -1;
+			directionSign = -1;
 		}
 		if (rotateAttack && !left) {
 			
@@ -87,10 +87,10 @@ public class EnemyAttack : GameMaster {
 					aimPoint.x = boundary;
 				}
 
-				startPositon = transform.position;
-				targetPositon = aimPoint;
+				startPosition = transform.position;
+				targetPosition = aimPoint;
 
-				v3Delta = targetPositon - startPositon;
+				v3Delta = targetPosition - startPosition;
 				float distance = v3Delta.magnitude;
 				// Flight time scales with distance: destoyTime 1 over 10 units gives 0.5 seconds,
 				// over 40 units 2 seconds.
@@ -98,8 +98,8 @@ public class EnemyAttack : GameMaster {
 
 			} else {
 				// Aims half a unit above the player's pivot.
-				targetPositon = GetActivePlayer ().transform.position + new Vector3 (0f, 0.5f, 0f);
-				transform.rotation = Quaternion.LookRotation (targetPositon - this.transform.position);
+				targetPosition = GetActivePlayer ().transform.position + new Vector3 (0f, 0.5f, 0f);
+				transform.rotation = Quaternion.LookRotation (targetPosition - transform.position);
 				normalisedDestroyTime = destoyTime;
 			}
 		} else {
@@ -130,8 +130,7 @@ public class EnemyAttack : GameMaster {
 	public void CreateImpact (EnemyAttack impactToSpawn, Vector3 positionToSpawn)
 	{
 		if (impactToSpawn != null) {
-			Transform impactCopy;
-			impactCopy = Instantiate (impactToSpawn.transform, positionToSpawn, Quaternion.identity) as Transform;
+			Transform impactCopy = Instantiate (impactToSpawn.transform, positionToSpawn, Quaternion.identity) as Transform;
 			// Spawned impacts are always initialised facing left, so they never get the flipped
 			// direction.
 			impactCopy.GetComponent<EnemyAttack> ().InitialiseAttack (true);
@@ -150,7 +149,7 @@ public class EnemyAttack : GameMaster {
 					// With onCollision set the object is destroyed directly, skipping the regular
 					// impact unless destroyOnImpact also runs DestroyAttack.
 					if (onCollision != null) {
-						CreateImpact (onCollision, collider.ClosestPointOnBounds (this.transform.position));
+						CreateImpact (onCollision, collider.ClosestPointOnBounds (transform.position));
 						Destroy (gameObject);
 					} 
 
@@ -169,16 +168,16 @@ public class EnemyAttack : GameMaster {
 		if (IsInit ()) {
 			if (targetPlayer) {
 				if (curveAttack) {
-					Vector3 position = startPositon;
+					Vector3 position = startPosition;
 					
 					// timePercentage runs 0 to 1 over the whole life, wind-up included; the sine
 					// term is 0 at both ends and peaks at fYFactor (4 units) halfway.
-					float timePercentage = crntTime / (delayInit + normalisedDestroyTime);
+					float timePercentage = elapsedTime / (delayInit + normalisedDestroyTime);
 					position.x += v3Delta.x * timePercentage;
 					position.y += v3Delta.y * timePercentage + Mathf.Sin (timePercentage * Mathf.PI) * fYFactor;
 					position.z += v3Delta.z * timePercentage + Mathf.Sin (timePercentage * Mathf.PI) * fZFactor;
 					transform.position = position;		
-					crntTime += Time.deltaTime;
+					elapsedTime += Time.deltaTime;
 
 				} else {
 
@@ -187,7 +186,7 @@ public class EnemyAttack : GameMaster {
 					transform.Translate (Vector3.forward * moveSpeed.x * Time.deltaTime);
 				}
 			} else {
-				transform.Translate (moveSpeed * modifier * Time.deltaTime);
+				transform.Translate (moveSpeed * directionSign * Time.deltaTime);
 			}
 		}
 	}

@@ -8,7 +8,7 @@ public class EnemyHitArea : GameMaster {
 	/// Named by facing: a left-facing enemy's hit area points along +x.
 	/// </summary>
 	protected static Vector3 leftDirection = new Vector3 (1.0f, 0, 0), rightDirection = new Vector3 (-1.0f, 0, 0);
-	private bool playerInSpikes;
+	private bool playerInside;
 
 	/// <summary>
 	/// Repeats every 0.05 seconds while the player is inside; leaving stops the loop and each entry
@@ -16,7 +16,7 @@ public class EnemyHitArea : GameMaster {
 	/// </summary>
 	private IEnumerator CheckForPlayerIEnumerator ()
 	{
-		if (playerInSpikes) {
+		if (playerInside) {
 			GetActivePlayer ().Damage (1);	
 		}
 		yield return new WaitForSeconds (0.05f);
@@ -27,7 +27,7 @@ public class EnemyHitArea : GameMaster {
 	{
 		if (collider.gameObject.tag == "player") {
 			if (collider.GetComponent<Player> ()) {
-				playerInSpikes = true;
+				playerInside = true;
 				StartCoroutine (CheckForPlayerIEnumerator ());
 			}
 		}
@@ -37,7 +37,7 @@ public class EnemyHitArea : GameMaster {
 	{
 		if (collider.gameObject.tag == "player") {
 			if (collider.GetComponent<Player> ()) {
-				playerInSpikes = false;
+				playerInside = false;
 				StopAllCoroutines ();
 			}
 		}

@@ -62,8 +62,7 @@ public class EnemySpawner : GameEntity {
 	{
 		// Rechecked because an animated spawn may finish after the limit was reached.
 		if (CanSpawnMoreEnemies ()) {
-			Transform enemyCopy;
-			enemyCopy = Instantiate (enemy.transform, transform.position + offset, Quaternion.identity) as Transform;
+			Transform enemyCopy = Instantiate (enemy.transform, transform.position + offset, Quaternion.identity) as Transform;
 			trackedEnemies.Add (enemyCopy.GetComponent<Enemy> ());
 			if (!spawnedOneEnemy) {
 				spawnedOneEnemy = true;

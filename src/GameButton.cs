@@ -13,12 +13,12 @@ public class GameButton : BarrelDropOffPoint {
 		}
 	}
 
-	public override void DroppedOffBarrelSpecific (Barrel attachedBarrel)
+	public override void DroppedOffBarrelSpecific (Barrel barrel)
 	{
 		UnlockThisDoor ();
 	}
 
-	public override void PickedUpBarrelSpecific (Barrel attachedBarrel)
+	public override void PickedUpBarrelSpecific (Barrel barrel)
 	{
 		UnlockThisDoor ();
 	}

@@ -9,15 +9,11 @@ public class Spikes : GameMaster {
 
     IEnumerator CheckForPlayerIEnumerator()
     {
-        // The constant makes the check true only on ground spikes, where the shop effect blocks
-        // damage.
-        bool boots = true;
-
         if (playerInSpikes == true)
         {
             bool skipDamage = false;
 
-            if (ground == boots)
+            if (ground)
             {
                 if (GetGameManager().IsShopObjectEffectActive(ObjectEffect.NoDamageOnSpike) == true)
                 {
