@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Druid : PlayerCharacter
@@ -8,16 +7,16 @@ public class Druid : PlayerCharacter
 	/// </summary>
 	public override void CharacterNavigationButton(bool state)
 	{
-		if (!state && this.isOwl)
+		if (!state && isOwl)
 		{
-			this.TurnFloatOff();
+			TurnFloatOff();
 		}
 	}
 
 	private void ShowSummonSplat(Transform summonCircle)
 	{
-		Transform transform = UnityEngine.Object.Instantiate<Transform>(this.summonExplosion.transform, summonCircle.position + new Vector3(0f, 0.1f, 0f), Quaternion.identity);
-		transform.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
+		Transform splatter = Instantiate(summonExplosion.transform, summonCircle.position + new Vector3(0f, 0.1f, 0f), Quaternion.identity);
+		splatter.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
 	}
 
 	/// <summary>
@@ -25,30 +24,30 @@ public class Druid : PlayerCharacter
 	/// </summary>
 	public override bool CharacterSpecialSpecific()
 	{
-		SummonCircle summonCircle = this.SummonCircleCheck();
+		SummonCircle summonCircle = SummonCircleCheck();
 		if (summonCircle != null)
 		{
-			this.ShowSummonSplat(summonCircle.transform);
-			this.GetActivePlayer().ChangeCharacter(5);
-			this.GetGameManager().PlayerPerformedAction("Doubtling");
-			this.GetActivePlayer().TransformToImp();
+			ShowSummonSplat(summonCircle.transform);
+			GetActivePlayer().ChangeCharacter((int)CharacterClass.Impling);
+			GetGameManager().PlayerPerformedAction("Doubtling");
+			GetActivePlayer().TransformToImp();
 			return true;
 		}
-		if (!this.hasBeenOwl && !this.GetActivePlayer().IsGrounded())
+		if (!hasBeenOwl && !GetActivePlayer().IsGrounded())
 		{
-			if (this.isOwl)
+			if (isOwl)
 			{
 				// Needs more than 0.5 s in owl form before turning back, so one press does not
 				// toggle twice.
-				if (this.timeAsOwl > 0.5f)
+				if (timeAsOwl > 0.5f)
 				{
-					this.TurnFloatOff();
+					TurnFloatOff();
 					return true;
 				}
 			}
-			else if (this.GetActivePlayer().inAir > 0.5f && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0)
+			else if (GetActivePlayer().inAir > 0.5f && Physics.OverlapSphere(transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, blockMask).Length == 0 && Physics.OverlapSphere(transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, blockMask).Length == 0)
 			{
-				this.TurnFloatOn();
+				TurnFloatOn();
 				return true;
 			}
 		}
@@ -57,53 +56,53 @@ public class Druid : PlayerCharacter
 
 	public override void CharacterSpecificDamage()
 	{
-		if (this.isOwl)
+		if (isOwl)
 		{
-			this.TurnFloatOff();
+			TurnFloatOff();
 		}
 	}
 
 	public override void CharacterSpecificUpdateCheck()
 	{
-		if (this.isOwl)
+		if (isOwl)
 		{
-			if (this.GetActivePlayer().IsGrounded())
+			if (GetActivePlayer().IsGrounded())
 			{
-				this.TurnFloatOff();
+				TurnFloatOff();
 			}
 			// Touching a block within 0.4 units ends the owl form.
-			if (Physics.OverlapSphere(base.transform.position, 0.4f, GameMaster.blockMask).Length > 0)
+			if (Physics.OverlapSphere(transform.position, 0.4f, blockMask).Length > 0)
 			{
-				this.TurnFloatOff();
+				TurnFloatOff();
 			}
-			this.timeAsOwl += Time.deltaTime;
+			timeAsOwl += Time.deltaTime;
 			return;
 		}
-		if (this.GetActivePlayer().IsGrounded())
+		if (GetActivePlayer().IsGrounded())
 		{
 			// Owl form is only allowed again after landing.
-			this.hasBeenOwl = false;
+			hasBeenOwl = false;
 		}
-		this.timeAsOwl = 0f;
+		timeAsOwl = 0f;
 	}
 
 	public override bool ShouldShowSpecialButtonCharacterSpecific(Transform interactiveObject)
 	{
-		if (this.IsSummonCircle(interactiveObject) != null)
+		if (IsSummonCircle(interactiveObject) != null)
 		{
-			this.SetSpecialText("Summon Doubtling");
+			SetSpecialText("Summon Doubtling");
 			return true;
 		}
 		// Uses the same conditions as CharacterSpecialSpecific, so the button shows only when the
 		// action would work.
-		if (!this.GetActivePlayer().IsGrounded() && this.GetActivePlayer().inAir > 0.5f && !this.isOwl && !this.hasBeenOwl && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0 && Physics.OverlapSphere(base.transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, GameMaster.blockMask).Length == 0)
+		if (!GetActivePlayer().IsGrounded() && GetActivePlayer().inAir > 0.5f && !isOwl && !hasBeenOwl && Physics.OverlapSphere(transform.position + new Vector3(0f, -0.75f, 0f), 0.2f, blockMask).Length == 0 && Physics.OverlapSphere(transform.position + new Vector3(0f, -1.75f, 0f), 0.2f, blockMask).Length == 0)
 		{
-			this.SetSpecialText("Turn to Owl");
+			SetSpecialText("Turn to Owl");
 			return true;
 		}
-		if (this.timeAsOwl > 0.5f && this.isOwl)
+		if (timeAsOwl > 0.5f && isOwl)
 		{
-			this.SetSpecialText("Turn to Human");
+			SetSpecialText("Turn to Human");
 			return true;
 		}
 		return false;
@@ -111,26 +110,26 @@ public class Druid : PlayerCharacter
 
 	public void TurnFloatOn()
 	{
-		this.isOwl = true;
-		this.GetGameManager().PlayerPerformedAction("Owl");
-		this.owl.gameObject.SetActive(true);
-		this.GetActivePlayer().GetActiveCharacter().characterRenderer.gameObject.SetActive(false);
-		this.GetSoundManager().PlaySound(this.GetActivePlayer().GetComponent<AudioSource>(), this.owlSound, SoundVolume.Loud);
+		isOwl = true;
+		GetGameManager().PlayerPerformedAction("Owl");
+		owl.gameObject.SetActive(true);
+		GetActivePlayer().GetActiveCharacter().characterRenderer.gameObject.SetActive(false);
+		GetSoundManager().PlaySound(GetActivePlayer().GetComponent<AudioSource>(), owlSound, SoundVolume.Loud);
 	}
 
 	public void TurnFloatOff()
 	{
-		this.isOwl = false;
-		this.owl.gameObject.SetActive(false);
-		this.GetActivePlayer().GetActiveCharacter().characterRenderer.gameObject.SetActive(true);
+		isOwl = false;
+		owl.gameObject.SetActive(false);
+		GetActivePlayer().GetActiveCharacter().characterRenderer.gameObject.SetActive(true);
 		// Sets hasBeenOwl so the player cannot turn into an owl again before landing.
-		this.hasBeenOwl = true;
-		this.GetSoundManager().PlaySound(this.GetActivePlayer().GetComponent<AudioSource>(), this.owlSoundBack, SoundVolume.Loud);
+		hasBeenOwl = true;
+		GetSoundManager().PlaySound(GetActivePlayer().GetComponent<AudioSource>(), owlSoundBack, SoundVolume.Loud);
 	}
 
 	public override bool OverrideCharacterMovement()
 	{
-		return this.isOwl;
+		return isOwl;
 	}
 
 	/// <summary>
@@ -138,7 +137,7 @@ public class Druid : PlayerCharacter
 	/// </summary>
 	public override Vector3 GetMovementOverride()
 	{
-		if (this.GetActivePlayer().IsLeft())
+		if (GetActivePlayer().IsLeft())
 		{
 			return new Vector3(5f, -2f, 0f);
 		}

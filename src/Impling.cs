@@ -13,7 +13,7 @@ public class Impling : PlayerCharacter
 			ShowSummonSplat(summonCircle.transform);
 		
 			// Summoning switches the player back to character 4, the druid, with the change's pause.
-			GetActivePlayer().ChangeCharacter(4);
+			GetActivePlayer().ChangeCharacter((int)CharacterClass.Druid);
 			GetActivePlayer().TransformToImp();
 			
 			return true;
@@ -23,10 +23,10 @@ public class Impling : PlayerCharacter
 	}
 	
 	void ShowSummonSplat(Transform summonCircle){
-		Transform temp = Instantiate(summonExplosion.transform, summonCircle.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as Transform;
+		Transform splatter = Instantiate(summonExplosion.transform, summonCircle.position + new Vector3(0, 0.5f, 0), Quaternion.identity) as Transform;
 		
 		// The splat attack is started with no owner and 0 damage.
-		temp.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
+		splatter.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
 	}
 	
 	public override bool ShouldShowSpecialButtonCharacterSpecific(Transform interactiveObject){

@@ -35,7 +35,6 @@ public class Mage : PlayerCharacter
 	/// button label matches the action taken.
 	/// </summary>
 	public override bool CharacterSpecialSpecific(){
-		bool targetFloat = true;
 		Transform barrelTransform = null;
 		Barrel barrel = BarrelCheck();
 		Teleporter playerTeleporter = null;
@@ -64,11 +63,11 @@ public class Mage : PlayerCharacter
 		}
 		// Falling is only offered after more than 0.5 seconds in the air while floating. inAir
 		// only grows while floating.
-		if (floating == targetFloat && GetActivePlayer().inAir > 0.5f){
+		if (floating && GetActivePlayer().inAir > 0.5f){
 			TurnFloatOff();
 			return true;
 		}
-		if (GetActivePlayer().stoodStill > 0.5f){
+		if (GetActivePlayer().stoodStill > standStillTime){
 			TurnFloatOn();
 			return true;
 		}
@@ -121,8 +120,8 @@ public class Mage : PlayerCharacter
 		GetActivePlayer().StopAction();
 	}
 
-	public bool BarrelToTeleport(Transform interactiveObjec){
-		Barrel barrel = IsBarrel(interactiveObjec);
+	public bool BarrelToTeleport(Transform interactiveObject){
+		Barrel barrel = IsBarrel(interactiveObject);
 		if (barrel == null){
 			return false;
 		}
@@ -136,7 +135,6 @@ public class Mage : PlayerCharacter
 	/// will run.
 	/// </summary>
 	public override bool ShouldShowSpecialButtonCharacterSpecific(Transform interactiveObject){
-		bool targetFloat = true;
 		if (BarrelToTeleport(interactiveObject)){
 			SetSpecialText("Teleport");
 			return true;
@@ -150,11 +148,11 @@ public class Mage : PlayerCharacter
 			}
 			return true;
 		}
-		if (floating == targetFloat && GetActivePlayer().inAir > 0.5f){
+		if (floating && GetActivePlayer().inAir > 0.5f){
 			SetSpecialText("Fall");
 			return true;
 		}
-		if (GetActivePlayer().stoodStill > 0.5f){
+		if (GetActivePlayer().stoodStill > standStillTime){
 			SetSpecialText("Levitate");
 			return true;
 		}

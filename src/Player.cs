@@ -192,7 +192,7 @@ public class Player : GameEntity
 		GetActiveCharacter().characterRenderer.material.color = GetGameManager().GetDamagedColor();
 	}
 	
-	public void ChangeCharacter(int number)
+	public void ChangeCharacter(int characterIndex)
 	{
 		// Class-specific state has to be dropped before the active index changes, while the old
 		// character can still be found through GetActiveCharacter.
@@ -208,9 +208,9 @@ public class Player : GameEntity
 
 		SetControllerNormal();
 
-		activeCharacter = number;
+		activeCharacter = characterIndex;
 		
-		// Every character object is turned off first, so at most one stays active. The number must
+		// Every character object is turned off first, so at most one stays active. characterIndex must
 		// be a valid index into characters.
 		for(int cnt = 0; cnt < characters.Length; cnt++)
 			characters[cnt].gameObject.SetActive(false);
@@ -228,8 +228,8 @@ public class Player : GameEntity
 		GetActiveAnimator().SetInteger("Class", GetActiveCharacter().GetCharacterClass());
 		GetActiveAnimator().SetTrigger("Victory");
 		
-		// Index 5 gets a controller half as tall, with its center moved down to match.
-		if(activeCharacter == 5)
+		// The Impling gets a controller half as tall, with its center moved down to match.
+		if(activeCharacter == (int)CharacterClass.Impling)
 		{
 			controller.height = (0.7f);
 			controller.center = new Vector3(0.0f, 0.35f, 0.0f);
@@ -373,7 +373,7 @@ public class Player : GameEntity
 		InitializeCamera();
 
 		// Clear for the next level
-		ChangeCharacter(0);
+		ChangeCharacter((int)CharacterClass.Hero);
 		
 		StartCoroutine(CharacterSpecificCheckIEnumerator());
 		
@@ -417,9 +417,7 @@ public class Player : GameEntity
 			return;
 		}
 		
-		Vector3 newCameraPosition = transform.position;
-			
-		newCameraPosition = AdjustCameraWithBoundary();
+		Vector3 newCameraPosition = AdjustCameraWithBoundary();
 			
 		if(GetGameManager().IsGameActive())
 		{
@@ -443,8 +441,8 @@ public class Player : GameEntity
 		float maxY = -6.0f;
 		
 		
-		float minX = cols - 9;
-		float maxX = 9;
+		float maxX = cols - 9;
+		float minX = 9;
 		
 		if(IsTablet())
 		{
@@ -452,8 +450,8 @@ public class Player : GameEntity
 			maxY = -6.0f;
 			
 			
-			minX = cols - 8;
-			maxX = 8;
+			maxX = cols - 8;
+			minX = 8;
 		}
 		// Change for tablet
 			
@@ -477,14 +475,13 @@ public class Player : GameEntity
 			adjustedPosition = new Vector3(adjustedPosition.x, maxY, adjustedPosition.z);
 			
 		
-		// The names are swapped: minX (cols - 9) is the right limit and maxX (9) the left limit,
-		// so x is clamped into [9, cols - 9]. On a level narrower than 18 columns the second check
+		// x is clamped into [9, cols - 9]. On a level narrower than 18 columns the second check
 		// wins and x stays at 9.
-		if(adjustedPosition.x > (minX))
-			adjustedPosition = new Vector3(minX, adjustedPosition.y, adjustedPosition.z);
-		
-		if(adjustedPosition.x < (maxX))
+		if(adjustedPosition.x > (maxX))
 			adjustedPosition = new Vector3(maxX, adjustedPosition.y, adjustedPosition.z);
+		
+		if(adjustedPosition.x < (minX))
+			adjustedPosition = new Vector3(minX, adjustedPosition.y, adjustedPosition.z);
 		
 		return adjustedPosition;
 	}
@@ -540,9 +537,8 @@ public class Player : GameEntity
 		int layerMask = (1 << 10);
 		
 		Collider[] hitColliders = Physics.OverlapSphere(transform.position + new Vector3(0.0f, 0.3f, 0.0f), 0.2f, layerMask);
-		int numberOfItems = hitColliders.Length;
 
-		if(numberOfItems > 0)
+		if(hitColliders.Length > 0)
 		{
 			GetLevelManager().ShowHiddenPassages();
 		}
@@ -701,10 +697,9 @@ public class Player : GameEntity
 		}
 
 		Collider[] hitColliders = Physics.OverlapSphere(transform.position + new Vector3(0.0f, 0.0f, 0.0f), 0.2f, blockMask);
-		int numberOfItems = hitColliders.Length;
 
 		// Only add a speed bonus if we're standing still on a platform
-		if(numberOfItems > 0)
+		if(hitColliders.Length > 0)
 		{
 			// Only increment the counter of we're standing still
 			if(!IsMoving())
@@ -924,7 +919,7 @@ public class Player : GameEntity
 		// Arc from the vertex form h - (t*k - sqrt(h))^2 with k = 0.45*gravity: it is 0 at t = 0
 		// and peaks at h when t = sqrt(h)/k. With h = 4 and gravity 10 the peak is at about 0.44
 		// s, and past 0.89 s the result goes negative, so the player is pulled down.
-		float raw = -Mathf.Pow((currentJumpTime * ((0.45f) * (float)gravity)) - Mathf.Sqrt((GetActiveCharacter().GetJumpHeight())), 2.0f) + (GetActiveCharacter().GetJumpHeight());
+		float raw = -Mathf.Pow((currentJumpTime * ((0.45f) * gravity)) - Mathf.Sqrt((GetActiveCharacter().GetJumpHeight())), 2.0f) + (GetActiveCharacter().GetJumpHeight());
 		// Only the change since last frame is returned, because Move takes a displacement.
 		// lastRawJump must be reset to 0 on every jump, or the first frame would jump by the old
 		// height.

@@ -56,7 +56,7 @@ public class PlayerAttack : GameMaster {
 
 	public void InitialiseAttack(Player player, int newDamage)
 	{
-		// Flip the attack asset around if we're left
+		// Flip the attack asset around if we're facing right
 		if(player != null && player.IsRight())
 			 modifier = -1;
 
@@ -128,8 +128,6 @@ public class PlayerAttack : GameMaster {
 	// Only collide with enemies
 	private void OnTriggerEnter(Collider collider)
 	{
-		bool passedDelay = true;
-
 		// Is the object even initialised
 		if(init)
 		{
@@ -152,7 +150,7 @@ public class PlayerAttack : GameMaster {
 			{
 				DestroyAttack();
 			}
-			else if(collider.gameObject.tag == "enemy" && collider.GetComponent<Enemy>() == passedDelay | collider.GetComponent<EnemySpawner>() == passedDelay && onCollision != null)
+			else if(collider.gameObject.tag == "enemy" && collider.GetComponent<Enemy>() | collider.GetComponent<EnemySpawner>() && onCollision != null)
 			{
 				CreateImpact(onCollision, collider.ClosestPointOnBounds(transform.position));
 				Destroy(gameObject);

@@ -88,8 +88,8 @@ public class PlayerCharacter : GameMaster {
 		// Each IsX helper returns the component or null, so it serves as both the test and the
 		// getter.
 		if (IsChest(aObject)){
-			Chest aBag = IsChest(aObject);
-			aBag.OpenChest();
+			Chest aChest = IsChest(aObject);
+			aChest.OpenChest();
 			
 			GetSoundManager().PlaySound(GetActivePlayer().GetComponent<AudioSource>(), GetActivePlayer().openChestSound, SoundVolume.Loud);
 			
@@ -406,9 +406,7 @@ public class PlayerCharacter : GameMaster {
 	}
 
 	public int GetMaxHealth(){
-		int aBonus = health;
-		
-		return aBonus;
+		return health;
 	}
 
 
@@ -421,22 +419,22 @@ public class PlayerCharacter : GameMaster {
 	/// Base speed plus the summed IncreaseSpeed value of the equipped shop items.
 	/// </summary>
 	public float GetSpeed(){
-		float aBonus = speed;
+		float aSpeed = speed;
 		
 		
-		aBonus += GetGameManager().GetShopObjectEffectValue(ObjectEffect.IncreaseSpeed);
+		aSpeed += GetGameManager().GetShopObjectEffectValue(ObjectEffect.IncreaseSpeed);
 		
-		return aBonus;
+		return aSpeed;
 	}
 
 	/// <summary>
 	/// Example: speed 3 gives 2.5 + 3/2 = 4.0.
 	/// </summary>
 	public virtual float ModifySpeed(){
-		float aSpeedSpeed = 2.5f;
-		aSpeedSpeed += GetSpeed()/2;
+		float aSpeed = 2.5f;
+		aSpeed += GetSpeed()/2;
 	
-		return aSpeedSpeed;
+		return aSpeed;
 	}
 
 
@@ -471,10 +469,7 @@ public class PlayerCharacter : GameMaster {
 		
 		
 		// Example: damage 5, melee bonus 2 and magic-melee bonus 1 give 8.
-		int aDamage = damage+GetDamageBonus();
-
-
-		return aDamage;
+		return damage+GetDamageBonus();
 	}
 
 

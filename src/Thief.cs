@@ -18,7 +18,7 @@ public class Thief : PlayerCharacter
     {
         // Sneaking toggles only after standing still over half a second; the same test decides
         // whether the button shows.
-        if (GetActivePlayer().stoodStill > 0.5f)
+        if (GetActivePlayer().stoodStill > standStillTime)
         {
             if (GetActivePlayer().IsInRogueMode() == true)
             {
@@ -134,7 +134,7 @@ public class Thief : PlayerCharacter
 
     public override bool ShouldShowSpecialButtonCharacterSpecific(Transform interactiveObject)
     {
-        if (GetActivePlayer().stoodStill > 0.5f)
+        if (GetActivePlayer().stoodStill > standStillTime)
         {
             if (GetActivePlayer().IsInRogueMode() == true)
             {

@@ -43,12 +43,12 @@ public class Warrior : PlayerCharacter {
 	/// 0.4 down) on blockMask. A drop is allowed only when something solid is there.
 	/// </summary>
 	private bool CanDropBarrel (){
-		Vector3 position = new Vector3 (0, 0, 0);
+		Vector3 offset = new Vector3 (0, 0, 0);
 		if (GetActivePlayer ().IsLeft ())
-			position = new Vector3 (-0.2f, -0.4f, 0);
+			offset = new Vector3 (-0.2f, -0.4f, 0);
 		if (GetActivePlayer ().IsRight ())
-			position = new Vector3 (0.2f, -0.4f, 0);
-		Vector3 dropLocation = transform.position + position;
+			offset = new Vector3 (0.2f, -0.4f, 0);
+		Vector3 dropLocation = transform.position + offset;
 		Collider[] hitColliders = Physics.OverlapSphere (dropLocation, 0.3f, blockMask);
 		if (hitColliders.Length > 0) {
 			return true;
@@ -185,8 +185,7 @@ public class Warrior : PlayerCharacter {
 			return 0.2f;
 		}
 		
-		float modifiedJumpHeight = jumpHeight; 
-		return modifiedJumpHeight;
+		return jumpHeight;
 	}
 	
 	public override float ModifySpeed() {
