@@ -76,7 +76,7 @@ public class SkeletonBoss : Enemy
 
         currentStep = 0;
 
-        // With difficulty 1 the range is empty of choices, so the first phase is always 4 attacks.
+        // With difficulty 1, Range(0, 1) always gives 0, so the first phase is always 4 attacks.
         stepUntilNextPhase = 4 - UnityEngine.Random.Range(0, difficulty);
 
         StartCoroutine(CoreIEnumerator());
@@ -284,16 +284,16 @@ public class SkeletonBoss : Enemy
     public void StartSummoning()
     {
         // Waves this summoning phase: e.g. difficulty 4 gives 4 to 8, so 2 or 3 waves; difficulty
-        // 1 or 2 always gives 1.
-        int number = difficulty + UnityEngine.Random.Range(0, difficulty + 1);
+        // 1 always gives 1, and difficulty 2 gives 1 unless it rolls 4, which gives 2.
+        int waveRoll = difficulty + UnityEngine.Random.Range(0, difficulty + 1);
 
         stepUntilNextPhase = 1;
 
-        if (number >= 4)
+        if (waveRoll >= 4)
         {
             stepUntilNextPhase = 2;
         }
-        if (number >= 7)
+        if (waveRoll >= 7)
         {
             stepUntilNextPhase = 3;
         }
@@ -303,7 +303,7 @@ public class SkeletonBoss : Enemy
         StartCoroutine(SummonUndead(true));
     }
 
-    IEnumerator SummonUndead(bool state)
+    IEnumerator SummonUndead(bool firstWave)
     {
         // Resets the bolt timer so the boss does not fire while raising the shield.
         timeToNextAttack = 8.0f;
@@ -314,7 +314,7 @@ public class SkeletonBoss : Enemy
 
         
 
-        if (state == true)
+        if (firstWave == true)
         {
             GetSoundManager().PlaySound(GetComponent<AudioSource>(), shieldSounds, SoundVolume.Loud);
         }
@@ -398,7 +398,7 @@ public class SkeletonBoss : Enemy
         possiblePositions.Add(position3);
         possiblePositions.Add(position4);
 
-        // One or two more archers than difficulty, capped at the four slots.
+        // Zero or one more archers than difficulty, capped at the four slots.
         int numberOfArchers = difficulty + UnityEngine.Random.Range(0, 2);
 
         if (numberOfArchers > 4)
@@ -448,13 +448,13 @@ public class SkeletonBoss : Enemy
         }
     }
 
-    public void SummonSkeleton(Enemy enemyToSpawn, bool left, float position, bool last)
+    public void SummonSkeleton(Enemy enemyToSpawn, bool left, float spawnX, bool last)
     {
-        Transform spawnObject = (Transform)Instantiate(spawnAnim.transform, new Vector3(position, -18.5f, 0.0f), Quaternion.identity);
+        Transform spawnObject = (Transform)Instantiate(spawnAnim.transform, new Vector3(spawnX, -18.5f, 0.0f), Quaternion.identity);
 
         spawnObject.GetComponent<EnemyAttack>().InitialiseAttack(IsLeft());
 
-        Transform enemyObject = (Transform)Instantiate(enemyToSpawn.transform, new Vector3(position, -18.5f, 0.0f), Quaternion.identity);
+        Transform enemyObject = (Transform)Instantiate(enemyToSpawn.transform, new Vector3(spawnX, -18.5f, 0.0f), Quaternion.identity);
 
         Enemy enemy = enemyObject.GetComponent<Enemy>();
 
@@ -571,9 +571,9 @@ public class SkeletonBoss : Enemy
         // The boss may die during the wind-up; no hitbox is spawned then.
         if (IsDead() == false)
         {
-            Vector3 newPostion = GetPositionInfrontOfEnemy(attackOffset);
+            Vector3 newPosition = GetPositionInfrontOfEnemy(attackOffset);
 
-            Transform newAttack = (Transform)Instantiate(enemyAttack.transform, newPostion, Quaternion.identity);
+            Transform newAttack = (Transform)Instantiate(enemyAttack.transform, newPosition, Quaternion.identity);
             newAttack.GetComponent<EnemyAttack>().InitialiseAttack(IsLeft());
         }
 
@@ -604,9 +604,9 @@ public class SkeletonBoss : Enemy
 
         if(IsDead() == false)
         {
-            Vector3 newPostion = GetPositionInfrontOfEnemy(new Vector3(0.5f, 1.0f, 0.0f));
+            Vector3 newPosition = GetPositionInfrontOfEnemy(new Vector3(0.5f, 1.0f, 0.0f));
 
-            Transform newAttack = (Transform)Instantiate(energyBolt.transform, newPostion, Quaternion.identity);
+            Transform newAttack = (Transform)Instantiate(energyBolt.transform, newPosition, Quaternion.identity);
             newAttack.GetComponent<EnemyAttack>().InitialiseAttack(IsLeft());
         }
         
@@ -632,7 +632,7 @@ public class SkeletonBoss : Enemy
         }
 
         // A set weakness means only the matching character can hurt the boss.
-        if (GetCurrentWeakness() != 0)
+        if (GetCurrentWeakness() != (int)CurrentWeakness.None)
         {
             if (GetCurrentWeakness() != GetActivePlayer().activeCharacter)
             {
@@ -640,7 +640,7 @@ public class SkeletonBoss : Enemy
             }
         }
 
-        if (shield.gameObject.activeSelf == true)
+        if (shield.activeSelf == true)
         {
             ShowProtectedFlashing();
 
@@ -698,7 +698,7 @@ public class SkeletonBoss : Enemy
             Destroy(enemyHitArea.gameObject);
         }
 
-        SetWeakness(0);
+        SetWeakness((int)CurrentWeakness.None);
 
         SetDead();
 
@@ -808,7 +808,7 @@ public class SkeletonBoss : Enemy
     {
         if (shield != null)
         {
-            shield.gameObject.SetActive(state);
+            shield.SetActive(state);
         }
         
     }

@@ -127,7 +127,7 @@ public class ZombieBoss : Enemy {
 			return;
 		}
 		
-		if (shield.gameObject.activeSelf){
+		if (shield.activeSelf){
 			ShowProtectedFlashing();
 			return;
 		}
@@ -367,7 +367,7 @@ public class ZombieBoss : Enemy {
 		
 		
 		rock.gameObject.SetActive (false);
-		Transform newAttack = Instantiate (rockToThrow.transform, rock.position, Quaternion.identity) as Transform;
+		Transform newAttack = Instantiate (rockToThrow, rock.position, Quaternion.identity) as Transform;
 		newAttack.Rotate (rockToThrow.rotation.eulerAngles);
 		newAttack.GetComponent<EnemyAttack>().InitialiseAttack (true);
 		if (left) newAttack.GetComponent<EnemyAttack>().SetBoundary (9f);
@@ -438,7 +438,7 @@ public class ZombieBoss : Enemy {
 	}
 	
 	public void TurnShieldOn (bool state){
-		shield.gameObject.SetActive(state);
+		shield.SetActive(state);
 	}
 	
 	IEnumerator OpenDoor () {
