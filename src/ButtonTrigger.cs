@@ -22,11 +22,11 @@ public class ButtonTrigger : GameMaster
 		{
 			// Shrinks to 95% of the cached scale over 0.1s while held; release tweens back to
 			// exactly the cached scale.
-			TweenScale.Begin(this.gameObject, 0.1f, local * 0.95f);
+			TweenScale.Begin(gameObject, 0.1f, local * 0.95f);
 		}
 		else
 		{
-			TweenScale.Begin(this.gameObject, 0.1f, local * 1f);
+			TweenScale.Begin(gameObject, 0.1f, local);
 		}
 
     }
@@ -53,7 +53,7 @@ public class ButtonTrigger : GameMaster
 	{
 		// Zero-duration tween snaps the scale back, so a button disabled mid-press does not
 		// reappear shrunk.
-		TweenScale.Begin(this.gameObject, 0, local * 1f);
+		TweenScale.Begin(gameObject, 0, local);
 	}
     
 

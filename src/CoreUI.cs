@@ -184,8 +184,8 @@ public class CoreUI : UIMaster
 					
 				}
 
-				// Character index 5 keeps movement but loses attack and jump.
-				if (GetActivePlayer().activeCharacter == 5)
+				// The Impling keeps movement but loses attack and jump.
+				if (GetActivePlayer().activeCharacter == (int)CharacterClass.Impling)
 				{
 					attackButtonIpad.SetButtonActive(false);
 					jumpButtonIpad.SetButtonActive(false);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,121 +8,120 @@ public class DeathUI : UIMaster
 {
 	public override void UpdatePanel()
 	{
-		this.UpdateCoins();
-		this.UpdateDiamonds();
-		this.UpdateSecrets();
+		UpdateCoins();
+		UpdateDiamonds();
+		UpdateSecrets();
 		// Random.Range with ints excludes the upper bound, so every hint index is valid; an empty
 		// hints array fails here.
-		this.hintText.text = "Hint: " + this.hints[UnityEngine.Random.Range(0, this.hints.Length)];
-		if (this.GetLevelManager().GetActiveLevel().IsBossLevel())
+		hintText.text = "Hint: " + hints[Random.Range(0, hints.Length)];
+		if (GetLevelManager().GetActiveLevel().IsBossLevel())
 		{
-			this.normalHolder.gameObject.SetActive(false);
-			this.bossHolder.gameObject.SetActive(true);
+			normalHolder.gameObject.SetActive(false);
+			bossHolder.gameObject.SetActive(true);
 			// Boss names and descriptions are indexed by zone, zone 1 at index 0.
-			this.bossName.text = this.bossNames[this.GetLevelManager().GetActiveLevel().zoneNumber - 1];
-			this.bossDesc.text = this.bossDescs[this.GetLevelManager().GetActiveLevel().zoneNumber - 1];
+			bossName.text = bossNames[GetLevelManager().GetActiveLevel().zoneNumber - 1];
+			bossDesc.text = bossDescs[GetLevelManager().GetActiveLevel().zoneNumber - 1];
 		}
 		else
 		{
-			this.normalHolder.gameObject.SetActive(true);
-			this.bossHolder.gameObject.SetActive(false);
+			normalHolder.gameObject.SetActive(true);
+			bossHolder.gameObject.SetActive(false);
 		}
-		this.notFoundMenu.gameObject.SetActive(false);
-		this.alreadyFoundMenu.gameObject.SetActive(false);
-		this.foundMenu.gameObject.SetActive(false);
-		if (this.GetLevelManager().GetActiveLevel().GetLevelChestReward() != null)
+		notFoundMenu.gameObject.SetActive(false);
+		alreadyFoundMenu.gameObject.SetActive(false);
+		foundMenu.gameObject.SetActive(false);
+		if (GetLevelManager().GetActiveLevel().GetLevelChestReward() != null)
 		{
-			this.subNormalHolder.gameObject.SetActive(false);
+			subNormalHolder.gameObject.SetActive(false);
 			// Three states: reward already unlocked, chest found this run but not yet unlocked, or
 			// not found.
-			if (!this.GetLevelManager().IsChestRewardUnlocked())
+			if (!GetLevelManager().IsChestRewardUnlocked())
 			{
-				if (this.GetLevelManager().WasChestFoundInThisLevel())
+				if (GetLevelManager().WasChestFoundInThisLevel())
 				{
-					this.notFoundMenu.gameObject.SetActive(false);
-					this.alreadyFoundMenu.gameObject.SetActive(false);
-					this.foundMenu.gameObject.SetActive(true);
-					CollectableObject levelChestReward = this.GetLevelManager().GetActiveLevel().GetLevelChestReward();
-					ShopObject component = levelChestReward.GetComponent<ShopObject>();
-					if (component != null)
+					notFoundMenu.gameObject.SetActive(false);
+					alreadyFoundMenu.gameObject.SetActive(false);
+					foundMenu.gameObject.SetActive(true);
+					ShopObject rewardItem = GetLevelManager().GetActiveLevel().GetLevelChestReward().GetComponent<ShopObject>();
+					if (rewardItem != null)
 					{
-						this.itemIcon.gameObject.SetActive(true);
-						this.itemIcon.spriteName = component.GetUIIconName();
-						this.itemName.text = component.GetName();
+						itemIcon.gameObject.SetActive(true);
+						itemIcon.spriteName = rewardItem.GetUIIconName();
+						itemName.text = rewardItem.GetName();
 					}
 				}
 				else
 				{
-					this.notFoundMenu.gameObject.SetActive(true);
+					notFoundMenu.gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				this.alreadyFoundMenu.gameObject.SetActive(true);
+				alreadyFoundMenu.gameObject.SetActive(true);
 			}
 		}
 		else
 		{
-			this.subNormalHolder.gameObject.SetActive(true);
+			subNormalHolder.gameObject.SetActive(true);
 		}
 		// Next-level button shows only for levels below 10 other than level 5.
-		if (this.GetLevelManager().GetActiveLevel().levelNumber < 10)
+		if (GetLevelManager().GetActiveLevel().levelNumber < 10)
 		{
-			if (this.GetLevelManager().GetActiveLevel().levelNumber == 5)
+			if (GetLevelManager().GetActiveLevel().levelNumber == 5)
 			{
-				this.HideNextLevelButton();
+				HideNextLevelButton();
 			}
 			else
 			{
-				this.ShowNextLevelButton();
+				ShowNextLevelButton();
 			}
 		}
 		else
 		{
-			this.HideNextLevelButton();
+			HideNextLevelButton();
 		}
 	}
 
 	private void HideNextLevelButton()
 	{
-		this.nextLevelButton.gameObject.SetActive(false);
+		nextLevelButton.gameObject.SetActive(false);
 		// The menu button moves up to fill the space of the hidden next-level button.
-		this.menuLevelButton.localPosition = new Vector3(0f, -175f, 0f);
+		menuLevelButton.localPosition = new Vector3(0f, -175f, 0f);
 	}
 
 	private void ShowNextLevelButton()
 	{
-		this.nextLevelButton.gameObject.SetActive(true);
-		this.menuLevelButton.localPosition = new Vector3(0f, -265f, 0f);
+		nextLevelButton.gameObject.SetActive(true);
+		menuLevelButton.localPosition = new Vector3(0f, -265f, 0f);
 	}
 
 	private void UpdateCoins()
 	{
 		// "N0" adds digit grouping with no decimals, for example 12345 shows as 12,345.
-		this.coinsLabel.text = this.GetLevelManager().GetCoins().ToString("N0");
+		coinsLabel.text = GetLevelManager().GetCoins().ToString("N0");
 	}
 
 	private void UpdateDiamonds()
 	{
-		this.UpdateCollectable(this.diamond1, this.GetLevelManager().IsDiamondCollected(1));
-		this.UpdateCollectable(this.diamond2, this.GetLevelManager().IsDiamondCollected(2));
-		this.UpdateCollectable(this.diamond3, this.GetLevelManager().IsDiamondCollected(3));
+		UpdateCollectable(diamond1, GetLevelManager().IsDiamondCollected(1));
+		UpdateCollectable(diamond2, GetLevelManager().IsDiamondCollected(2));
+		UpdateCollectable(diamond3, GetLevelManager().IsDiamondCollected(3));
 	}
 
 	private void UpdateSecrets()
 	{
-		this.UpdateCollectable(this.secret1, this.GetLevelManager().IsSecretCollected());
+		UpdateCollectable(secret1, GetLevelManager().IsSecretCollected());
 	}
 
 	public void UpdateCollectable(Transform collectable, bool objectFound)
 	{
 		if (objectFound)
 		{
-			collectable.GetComponent<Renderer>().material = this.GetUIManager().GetActiveMaterial();
+			collectable.GetComponent<Renderer>().material = GetUIManager().GetActiveMaterial();
 		}
 		else
 		{
-			collectable.GetComponent<Renderer>().material = this.GetUIManager().GetInactiveMaterial();
+			collectable.GetComponent<Renderer>().material = GetUIManager().GetInactiveMaterial();
 		}
 	}
 

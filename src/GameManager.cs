@@ -78,10 +78,10 @@ public class GameManager : GameMaster
 		SaveData("HighestZoneCompleted", zone);
 		SaveData("HighestLevelCompleted", level);
 		
-		Dictionary<string, string> ReportData = new Dictionary<string, string>();
+		Dictionary<string, string> reportData = new Dictionary<string, string>();
 		
 		// The report is keyed by the per-device random ID stored in Awake.
-		ReportData.Add(GetSaveData("CustomID").ToString(), "Zone"+zone+"Level"+level);
+		reportData.Add(GetSaveData("CustomID").ToString(), "Zone"+zone+"Level"+level);
 	}
 	
 	/// <summary>
@@ -93,12 +93,12 @@ public class GameManager : GameMaster
 		
 		int highestLevel = 0;
 		
-		for(int i = 1; i < 4; i++){
+		for(int zone = 1; zone < 4; zone++){
 			
-			for(int ii = 1; ii < 11; ii++){
+			for(int level = 1; level < 11; level++){
 				
-				if(GetLevelManager().IsLevelCompleted(i, ii)){
-					highestLevel = ii;
+				if(GetLevelManager().IsLevelCompleted(zone, level)){
+					highestLevel = level;
 				}else{
 					return highestLevel;
 				}
@@ -119,12 +119,12 @@ public class GameManager : GameMaster
 		
 		int highestZone = 0;
 		
-		for(int i = 1; i < 4; i++){
+		for(int zone = 1; zone < 4; zone++){
 			
-			for(int ii = 1; ii < 11; ii++){
+			for(int level = 1; level < 11; level++){
 				
-				if(GetLevelManager().IsLevelCompleted(i,ii)){
-					highestZone = i;
+				if(GetLevelManager().IsLevelCompleted(zone,level)){
+					highestZone = zone;
 				}else{
 					return highestZone;
 				}
@@ -320,7 +320,7 @@ public class GameManager : GameMaster
 	/// Matches saved slot IDs against the shop list. The first object that is in neither slot
 	/// becomes the shop's active object.
 	/// </summary>
-	void GetSlotObjects(){
+	void LoadSlotObjects(){
 		string slot1 = GetSaveDataString("slot1Object");
 		string slot2 = GetSaveDataString("slot2Object");
 		
@@ -352,24 +352,24 @@ public class GameManager : GameMaster
 		}
 	}
 	
-	public void SaveDataString(string saveData, string value){
-		PlayerPrefs.SetString(saveData, value);
+	public void SaveDataString(string key, string value){
+		PlayerPrefs.SetString(key, value);
 	}
 	
-	public string GetSaveDataString(string saveData){
+	public string GetSaveDataString(string key){
 		
-		return PlayerPrefs.GetString(saveData);
+		return PlayerPrefs.GetString(key);
 	}
 	
-	public void SaveData(string saveData, int value){
+	public void SaveData(string key, int value){
 		
-		PlayerPrefs.SetInt(saveData, value);
+		PlayerPrefs.SetInt(key, value);
 		
 	}
 	
-	public int GetSaveData(string saveData){
+	public int GetSaveData(string key){
 		
-		return PlayerPrefs.GetInt(saveData);
+		return PlayerPrefs.GetInt(key);
 	}
 	
 	
@@ -590,7 +590,7 @@ public class GameManager : GameMaster
 	
 	void Start(){
 		
-		GetSlotObjects();
+		LoadSlotObjects();
 		
 		//show start screen contents
 		GetUIManager().ShowStartUI();
@@ -613,7 +613,7 @@ public class GameManager : GameMaster
 	public void GameOver(){
 		TurnGameOff();
 		
-		GetGameManager().CheckToProtectCoins();
+		CheckToProtectCoins();
 		
 		// Game over reloads the same level.
 		LoadGame(GetActiveLevel().zoneNumber, GetActiveLevel().levelNumber);

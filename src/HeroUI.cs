@@ -41,40 +41,38 @@ public class HeroUI : UIMaster
 			Destroy(activeCharacter.gameObject);
 		}
 		
-		PlayerCharacter pc = heros[currentHero];
+		PlayerCharacter hero = heros[currentHero];
 		
-		activeCharacter = Instantiate(pc.GetUIIcon(), character.position, character.rotation) as Transform;
+		activeCharacter = Instantiate(hero.GetUIIcon(), character.position, character.rotation) as Transform;
 		activeCharacter.parent = character;
 		activeCharacter.localScale = new Vector3(1,1,1);
 		activeCharacter.localPosition = new Vector3(0,0,0);
 		
-		playerName.text = pc.GetCharacterName();
+		playerName.text = hero.GetCharacterName();
 		
-		string tempDamageText = "Damage: " + pc.GetDamage();
-		if(pc.GetDamageBonus() > 0){
+		string damageText = "Damage: " + hero.GetDamage();
+		if(hero.GetDamageBonus() > 0){
 			// [00FF00] is an NGUI colour tag that shows the bonus in green.
-			tempDamageText = tempDamageText + "[00FF00] (+"+pc.GetDamageBonus()+")";
+			damageText = damageText + "[00FF00] (+"+hero.GetDamageBonus()+")";
 		}
-		damage.text = tempDamageText;
+		damage.text = damageText;
 		
-		health.text = "Health: " + pc.GetMaxHealth();
+		health.text = "Health: " + hero.GetMaxHealth();
 		
-		string tempSpeed = "Speed: " + pc.GetSpeed();
+		string speedText = "Speed: " + hero.GetSpeed();
 		// The speed bonus comes from equipped shop items, not the hero.
 		if(GetGameManager().IsShopObjectEffectActive(ObjectEffect.IncreaseSpeed)){
-			tempSpeed = tempSpeed + "[00FF00] (+" + GetGameManager().GetShopObjectEffectValue(ObjectEffect.IncreaseSpeed) + ")";
+			speedText = speedText + "[00FF00] (+" + GetGameManager().GetShopObjectEffectValue(ObjectEffect.IncreaseSpeed) + ")";
 		}
-		speed.text = tempSpeed;
+		speed.text = speedText;
 		
-		ability.text = "Abilties: " + pc.GetAbilities();
+		ability.text = "Abilties: " + hero.GetAbilities();
 	}
 	
 	public string GetSpeedAsString(float speed){
 		
 		
-		string returnString = "";
-		
-		return returnString;
+		return "";
 		
 	}
 	

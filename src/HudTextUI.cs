@@ -32,21 +32,21 @@ public class HudTextUI : UIMaster
 	
 	public GameObject AddHudText(Transform target, Transform hudText){
 		
-		Transform temp = (Transform) Instantiate(hudText);
+		Transform newHudText = (Transform) Instantiate(hudText);
 		// Labels are parented under the NGUI HUD root and follow the world target through both
 		// cameras.
-		temp.parent = HUDRoot.go.transform;
-		temp.localScale = new Vector3(1,1,1);
+		newHudText.parent = HUDRoot.go.transform;
+		newHudText.localScale = new Vector3(1,1,1);
 		
-		temp.localPosition = target.position;
-		temp.gameObject.AddComponent<UIFollowTarget>().target = target;
-		temp.gameObject.GetComponent<UIFollowTarget>().uiCamera = uiCamera;
-		temp.gameObject.GetComponent<UIFollowTarget>().gameCamera = gameCamera;
+		newHudText.localPosition = target.position;
+		newHudText.gameObject.AddComponent<UIFollowTarget>().target = target;
+		newHudText.gameObject.GetComponent<UIFollowTarget>().uiCamera = uiCamera;
+		newHudText.gameObject.GetComponent<UIFollowTarget>().gameCamera = gameCamera;
 		
 		// Labels stay visible even when their target is off screen.
-		temp.gameObject.GetComponent<UIFollowTarget>().disableIfInvisible = false;
+		newHudText.gameObject.GetComponent<UIFollowTarget>().disableIfInvisible = false;
 		
-		return temp.gameObject;
+		return newHudText.gameObject;
 		
 	}
 }

@@ -76,7 +76,7 @@ public class LevelButtonTrigger : ButtonTrigger {
 			// While locked, bonus level A shows progress toward its unlock, e.g. "14/27" gems.
 			if (!(GetLevelManager ().IsLevelUnlocked (zoneNumber, levelNumber))) {
 				bonusDiamonds.gameObject.SetActive (true);
-				bonusDiamondsAmount.text = GetLevelManager().GetNumberOfDiamondsInZone(zoneNumber) + "/27";
+				bonusDiamondsAmount.text = GetLevelManager().GetNumberOfDiamondsInZone(zoneNumber) + "/" + LevelManager.maxNoOfDiamondsInZone;
 			}
 
 			diamond.gameObject.SetActive(false);
@@ -87,7 +87,7 @@ public class LevelButtonTrigger : ButtonTrigger {
 			// While locked, bonus level B shows the zone's scroll count out of 9.
 			if (!(GetLevelManager().IsLevelUnlocked (zoneNumber, levelNumber))) {
 				bonusSecrets.gameObject.SetActive (true);
-				bonusScrollsAmount.text = GetLevelManager().GetNumberOfScrollsInZone(zoneNumber) + "/9";
+				bonusScrollsAmount.text = GetLevelManager().GetNumberOfScrollsInZone(zoneNumber) + "/" + LevelManager.maxNoOfScrollsInZone;
 			}
 		
 			diamond.gameObject.SetActive(false);

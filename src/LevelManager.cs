@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Holds the running level's state: coins, kills, gems, scroll, key, chest and hidden passages.
 /// Per-level progress is stored under save keys such as "zone2level5diamond3",
-/// "zowd9nqedw9wuyhnnbxy" and "zoov1hvhsb7ztblfr". Events tell listeners when values change.
+/// "zone1level1completed" and "zone1level3secret". Events tell listeners when values change.
 /// </summary>
 public class LevelManager : GameMaster {
 
@@ -29,7 +29,7 @@ public class LevelManager : GameMaster {
 	public delegate void CutsceneClosed();
 	public event CutsceneClosed cutsceneClosed;
 
-	public delegate void HidePassage(bool passage);
+	public delegate void HidePassage(bool hidden);
 	public event HidePassage hidePassage;
 
 	public Level activeLevel;
@@ -59,7 +59,7 @@ public class LevelManager : GameMaster {
     public AudioClip[] levelCompleteSound;
 	public AudioClip[] enemyHitSound;
 
-	private bool hidden;
+	private bool passagesShown;
 
 	public bool DoesPlayerHaveKey() {
 		return key;
@@ -70,17 +70,17 @@ public class LevelManager : GameMaster {
         int noOfLevelsCompleted = 0;
 
         // Counts levels 0 to 12 of zones 1 and 2 only, so zone 3 never adds to the total.
-        for (int o = 0; o < 13; o++)
+        for (int level = 0; level < 13; level++)
         {
-            if (IsLevelCompleted(1, o))
+            if (IsLevelCompleted(1, level))
             {
                 noOfLevelsCompleted++;
             }
         }
 
-        for (int p = 0; p < 13; p++)
+        for (int level = 0; level < 13; level++)
         {
-            if (IsLevelCompleted(2, p))
+            if (IsLevelCompleted(2, level))
             {
                 noOfLevelsCompleted++;
             }
@@ -240,7 +240,7 @@ public class LevelManager : GameMaster {
 		}
 
 		// Saving completion here is what lets IsLevelUnlocked open the next level.
-		GetLevelManager ().CompleteLevel (zone, level);
+		CompleteLevel (zone, level);
 
 		if (WasChestFoundInThisLevel()) {
 			UnlockChestReward();
@@ -350,7 +350,7 @@ public class LevelManager : GameMaster {
 	/// </summary>
 	public void Reset() {
 		key = false;
-		hidden = false;
+		passagesShown = false;
 		SetCoins (0);
 		SetMonstersKilled (0);
 		SetSpecificMonstersKilled (0);
@@ -379,7 +379,7 @@ public class LevelManager : GameMaster {
 			levelManagerReset();
         }
 
-		if(!hidden){
+		if(!passagesShown){
 			GetActiveLevel().HideSecretLevel();
 		}
 		else
@@ -409,8 +409,8 @@ public class LevelManager : GameMaster {
 	/// argument says whether passages are hidden.
 	/// </summary>
 	public void ShowHiddenPassages () {
-		if (!hidden) {
-			hidden = true;
+		if (!passagesShown) {
+			passagesShown = true;
 
 			if(hidePassage != null) {
 				hidePassage(false);
@@ -422,8 +422,8 @@ public class LevelManager : GameMaster {
 	}
 
 	public void HideHiddenPassages () {
-		if (hidden) {
-			hidden = false;
+		if (passagesShown) {
+			passagesShown = false;
 
 			if(hidePassage != null) {
 				hidePassage(true);

@@ -34,9 +34,9 @@ public class LookUI : UIMaster {
 		}
 	}
 	
-	private void ShowLookObject(int objectToShow){
+	private void ShowLookObject(int index){
 		for(int i = 0; i < lookObjects.Length; i++){
-			if(i == objectToShow) {
+			if(i == index) {
 				lookObjects[i].gameObject.SetActive(true);
 			}
 		}

@@ -133,22 +133,21 @@ public class MenuUI : UIMaster
 		ShowMenuBackground();
 	}
 	public void ShowMenuBackground(){
-		bool targetActive = true;
 		// Returns early when the matching background is already on, so it is not switched off and
 		// on again.
-		if (menuNumber == 0 && menuMainBackground.gameObject.activeSelf == targetActive){
+		if (menuNumber == 0 && menuMainBackground.gameObject.activeSelf){
 			return;
 		}
 		
-		if (menuNumber == 1 && menu1Background.gameObject.activeSelf == targetActive){
+		if (menuNumber == 1 && menu1Background.gameObject.activeSelf){
 			return;
 		}
 		
-		if (menuNumber == 2 && menu2Background.gameObject.activeSelf == targetActive){
+		if (menuNumber == 2 && menu2Background.gameObject.activeSelf){
 			return;
 		}
 		
-		if (menuNumber == 3 && menu3Background.gameObject.activeSelf == targetActive){
+		if (menuNumber == 3 && menu3Background.gameObject.activeSelf){
 			return;
 		}
 		
@@ -189,25 +188,25 @@ public class MenuUI : UIMaster
 				y = 2;
 			}
 			
-			Transform mb = (Transform)Instantiate(menuButtonZone1, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			Transform menuButton = (Transform)Instantiate(menuButtonZone1, new Vector3(0f, 0f, 0f), Quaternion.identity);
 			switch (zoneNumber){
 				case 1:
-					mb.transform.parent = menu1;
-					menu1List.Add(mb.GetComponent<LevelButtonTrigger>());
+					menuButton.parent = menu1;
+					menu1List.Add(menuButton.GetComponent<LevelButtonTrigger>());
 					break;
 				case 2:
-					mb.transform.parent = menu2;
-					menu2List.Add(mb.GetComponent<LevelButtonTrigger>());
+					menuButton.parent = menu2;
+					menu2List.Add(menuButton.GetComponent<LevelButtonTrigger>());
 					break;
 				case 3:
-					mb.transform.parent = menu3;
-					menu3List.Add(mb.GetComponent<LevelButtonTrigger>());
+					menuButton.parent = menu3;
+					menu3List.Add(menuButton.GetComponent<LevelButtonTrigger>());
 					break;
 			}
-			mb.localPosition = new Vector3(xMenuOffset + (x * 150), yMenuOffset + (y * -180), 0f);
+			menuButton.localPosition = new Vector3(xMenuOffset + (x * 150), yMenuOffset + (y * -180), 0f);
 			// Setting transform.parent keeps the world scale, so the local scale is reset after
 			// parenting.
-			mb.localScale = new Vector3(1f, 1f, 1f);
+			menuButton.localScale = new Vector3(1f, 1f, 1f);
 		}
 	}
 }

@@ -25,18 +25,18 @@ public class ShopObject : CollectableObject {
 			return "Coming soon in a future update.";
 		}
 		
-		string aLevelText = "a";
+		string levelLetter = "a";
 		
 		switch(level){
 			
-		case 11: aLevelText = "a"; break;
-		case 12: aLevelText = "b"; break;
-		case 13: aLevelText = "c"; break;
+		case 11: levelLetter = "a"; break;
+		case 12: levelLetter = "b"; break;
+		case 13: levelLetter = "c"; break;
 
 		}
 
 
-		return "We lost this item in zone "+zone+" level "+aLevelText+". If you find it you can keep it.";
+		return "We lost this item in zone "+zone+" level "+levelLetter+". If you find it you can keep it.";
 	}
 
 	public string GetUIIconName(){

@@ -85,11 +85,11 @@ public class ShopPanel : GameMaster {
 		// Owned items hide the locked text even when they are not purchasable.
 		if (shopObject.IsUnlocked()){
 			shopLockedText.gameObject.SetActive(false);	
-			shopOwned.transform.gameObject.SetActive(true);
+			shopOwned.gameObject.SetActive(true);
 		} else{
 
 				
-			shopOwned.transform.gameObject.SetActive(false);
+			shopOwned.gameObject.SetActive(false);
 			
 		}
 

@@ -56,14 +56,14 @@ public class ShopUI : UIMaster {
 	
 	
 	public int NumberOfShopObjectsUnlocked(){
-		int aNumber = 0;
+		int unlockedCount = 0;
 		for (int i=0;i<shopObjects.Length;++i){
 			if (shopObjects[i].IsUnlocked()){
-				aNumber++;				
+				unlockedCount++;				
 			}	
 		}
 
-		return aNumber;
+		return unlockedCount;
 	}
 
 
@@ -293,19 +293,19 @@ public class ShopUI : UIMaster {
 	}
 	
 	/// <summary>
-	/// aPosition advances only for visible panels, so hidden equipped items leave no gap.
+	/// visibleIndex advances only for visible panels, so hidden equipped items leave no gap.
 	/// </summary>
 	public void UpdateShopPanels(){
 		
-		int aPosition = 0;
+		int visibleIndex = 0;
 			
 		for (int i=0;i<shopPanels.Count;++i){
 			
-			shopPanels[i].transform.localPosition = new Vector3(xMenuOffset+(aPosition*220), 0, 0);
+			shopPanels[i].transform.localPosition = new Vector3(xMenuOffset+(visibleIndex*220), yMenuOffset, 0);
 				
 				
 			if (shopPanels[i].ResetPanel()){
-				aPosition++;
+				visibleIndex++;
 			}
 				
 		}
@@ -330,14 +330,12 @@ public class ShopUI : UIMaster {
 		
 		for (int i=0;i<shopObjects.Length;++i){
 			
-			int j=i;
-			
 			Transform aShopPanel = (Transform) Instantiate(shopPanel.transform, new Vector3(0, 0, 0), Quaternion.identity);
-			aShopPanel.transform.parent = holder;
+			aShopPanel.parent = holder;
 			// Scale and local position are set after parenting, so the panel is placed in holder's
 			// local space.
 			aShopPanel.localScale = new Vector3(1, 1, 1);
-			aShopPanel.localPosition = new Vector3(xMenuOffset+(j*220), 0, 0);
+			aShopPanel.localPosition = new Vector3(xMenuOffset+(i*220), yMenuOffset, 0);
 			
 			shopPanels.Add(aShopPanel.GetComponent<ShopPanel>());
 			shopPanels[i].BuildPanel(shopObjects[i]);

@@ -125,9 +125,9 @@ public class SoundManager : GameMaster
         }
     }
 
-    public void PlaySoundSpecific(AudioSource newAudioSource, AudioClip musicToPlay, SoundVolume newVolume)
+    public void PlaySoundSpecific(AudioSource newAudioSource, AudioClip clip, SoundVolume newVolume)
     {
-        if (musicToPlay == null)
+        if (clip == null)
         {
             return;
         }
@@ -141,7 +141,7 @@ public class SoundManager : GameMaster
                 {
                     // The volume set after PlayOneShot applies to the whole source, so the most
                     // recent sound's level wins.
-                    newAudioSource.PlayOneShot(musicToPlay);
+                    newAudioSource.PlayOneShot(clip);
 
                     if (IsSoundOn() == true)
                     {
@@ -167,19 +167,19 @@ public class SoundManager : GameMaster
         }
     }
 
-    public void PlaySound(AudioSource newAudioSource, AudioClip[] musicToPlay, SoundVolume newVolume)
+    public void PlaySound(AudioSource newAudioSource, AudioClip[] clips, SoundVolume newVolume)
     {
-        if (musicToPlay == null)
+        if (clips == null)
         {
             return;
         }
 
-        if (musicToPlay.Length <= 0)
+        if (clips.Length <= 0)
         {
             return;
         }
 
-        PlaySoundSpecific(newAudioSource, musicToPlay[(int)Random.Range(0, musicToPlay.Length)], newVolume);
+        PlaySoundSpecific(newAudioSource, clips[Random.Range(0, clips.Length)], newVolume);
     }
 
     IEnumerator ChangeMusicIEnumerator(AudioClip newMusic, bool fadeOut)

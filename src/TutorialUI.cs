@@ -48,11 +48,11 @@ public class TutorialUI : UIMaster {
 		if (message >= 0) FadeInMessage(tutorialMessage [message], 0.2f, 1f);
 	}
 
-	public void FadeInMessage(Transform parentObject, float speed, float alpha){
+	public void FadeInMessage(Transform parentObject, float duration, float alpha){
 		// The fade applies to each direct child of the message, not to the message transform
 		// itself.
 		for (int i = 0; i < parentObject.childCount; i++) {
-			TweenAlpha.Begin (parentObject.GetChild (i).gameObject, speed, alpha);
+			TweenAlpha.Begin (parentObject.GetChild (i).gameObject, duration, alpha);
 		}
 	}
 }

@@ -178,8 +178,8 @@ public class UIManager : UIMaster {
 	/// <summary>
 	/// The index must be within mainBackground.
 	/// </summary>
-	void ShowBackground (int skyNo){
-		mainBackground[skyNo].gameObject.SetActive (true);
+	void ShowBackground (int backgroundNo){
+		mainBackground[backgroundNo].gameObject.SetActive (true);
 	}
 	
 	public void ShowPauseUI (){
