@@ -17,7 +17,6 @@ public class CollectablePickup : PickUp
 
 	void Start()
 	{
-		// Same subscribe and unsubscribe pairing as Chest, so each reset calls Initialize once.
 		GetLevelManager().levelManagerReset += Initialize;
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -11,16 +10,16 @@ public class CutsceneIngame : CutsceneObject
 {
 	public void CloseCutscene()
 	{
-		this.EndCutscene(false);
+		EndCutscene(false);
 	}
 
 	public override void StartCutscene()
 	{
 		// Subscribed here and removed in EndCutscene, so the level manager can close the scene
 		// early through CloseCutscene.
-		this.GetLevelManager().cutsceneClosed += this.CloseCutscene;
-		TweenPosition.Begin(this.GetGameManager().cameraController.GetCameraRoot().gameObject, 1f, this.cameraPosition);
-		base.StartCoroutine(this.Cutscene(true));
+		GetLevelManager().cutsceneClosed += CloseCutscene;
+		TweenPosition.Begin(GetGameManager().cameraController.GetCameraRoot().gameObject, 1f, cameraPosition);
+		StartCoroutine(Cutscene(true));
 	}
 
 	/// <summary>
@@ -29,84 +28,84 @@ public class CutsceneIngame : CutsceneObject
 	/// </summary>
 	public override void EndCutscene(bool quitEarly)
 	{
-		this.GetLevelManager().cutsceneClosed -= this.CloseCutscene;
-		if (this.mainCutscene)
+		GetLevelManager().cutsceneClosed -= CloseCutscene;
+		if (mainCutscene)
 		{
-			this.GetUIManager().menuUI.SetMenuNumber(this.GetActiveLevel().zoneNumber);
-			if (this.mainCutscene)
+			GetUIManager().menuUI.SetMenuNumber(GetActiveLevel().zoneNumber);
+			if (mainCutscene)
 			{
 				// Zone 2 level 10 shows the coming-up screen instead of returning to the menu.
-				if (this.GetActiveLevel().zoneNumber == 2 && this.GetActiveLevel().levelNumber == 10)
+				if (GetActiveLevel().zoneNumber == 2 && GetActiveLevel().levelNumber == 10)
 				{
-					this.GetUIManager().ShowComingUpUI();
+					GetUIManager().ShowComingUpUI();
 				}
 				else
 				{
-					this.GetGameManager().Menu(true);
+					GetGameManager().Menu(true);
 				}
 			}
 			else
 			{
-				this.GetGameManager().Menu(true);
+				GetGameManager().Menu(true);
 			}
 		}
 		else
 		{
-			this.GetLevelManager().TurnCutsceneOff();
+			GetLevelManager().TurnCutsceneOff();
 		}
 		// Stops the step chain so an early close cannot run another step on a destroyed object.
-		base.StopAllCoroutines();
-		if (this.cutsceneEntity != null)
+		StopAllCoroutines();
+		if (cutsceneEntity != null)
 		{
-			this.cutsceneEntity.UnFreeze();
+			cutsceneEntity.UnFreeze();
 		}
-		if (this.secondaryEntity != null)
+		if (secondaryEntity != null)
 		{
-			this.secondaryEntity.UnFreeze();
+			secondaryEntity.UnFreeze();
 		}
 		// Marks each enemy shown in the scene as found by saving its ID plus "Found" as 1.
-		if (this.cutsceneEntity != null && this.cutsceneEntity.GetComponent<Enemy>() != null)
+		if (cutsceneEntity != null && cutsceneEntity.GetComponent<Enemy>() != null)
 		{
-			this.GetGameManager().SaveData(this.cutsceneEntity.GetComponent<Enemy>().enemyData.GetEnemyID() + "Found", 1);
+			GetGameManager().SaveData(cutsceneEntity.GetComponent<Enemy>().enemyData.GetEnemyID() + "Found", 1);
 		}
-		if (this.secondaryEntity != null && this.secondaryEntity.GetComponent<Enemy>() != null)
+		if (secondaryEntity != null && secondaryEntity.GetComponent<Enemy>() != null)
 		{
-			this.GetGameManager().SaveData(this.secondaryEntity.GetComponent<Enemy>().enemyData.GetEnemyID() + "Found", 1);
+			GetGameManager().SaveData(secondaryEntity.GetComponent<Enemy>().enemyData.GetEnemyID() + "Found", 1);
 		}
-		if (this.destroyEntity)
+		if (destroyEntity)
 		{
-			if (this.cutsceneEntity != null)
+			if (cutsceneEntity != null)
 			{
-				if (this.destroyImpact != null)
+				if (destroyImpact != null)
 				{
-					Transform transform = UnityEngine.Object.Instantiate<Transform>(this.destroyImpact.transform, this.cutsceneEntity.transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
-					transform.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
+					Transform impact = Instantiate(destroyImpact.transform, cutsceneEntity.transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
+					impact.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
 				}
-				UnityEngine.Object.Destroy(this.cutsceneEntity.gameObject);
+				Destroy(cutsceneEntity.gameObject);
 			}
-			if (this.secondaryEntity != null)
+			if (secondaryEntity != null)
 			{
-				if (this.destroyImpact != null)
+				if (destroyImpact != null)
 				{
-					Transform transform = UnityEngine.Object.Instantiate<Transform>(this.destroyImpact.transform, this.secondaryEntity.transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
-					transform.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
+					Transform impact = Instantiate(destroyImpact.transform, secondaryEntity.transform.position + new Vector3(0f, 0.5f, 0f), Quaternion.identity);
+					impact.GetComponent<PlayerAttack>().InitialiseAttack(null, 0);
 				}
-				UnityEngine.Object.Destroy(this.secondaryEntity.gameObject);
+				Destroy(secondaryEntity.gameObject);
 			}
 		}
-		if (this.tutorialTriggerToActivate != null)
+		if (tutorialTriggerToActivate != null)
 		{
-			this.tutorialTriggerToActivate.gameObject.SetActive(true);
+			tutorialTriggerToActivate.gameObject.SetActive(true);
 		}
-		if (this.secretArea)
+		if (secretArea)
 		{
-			this.GetGameManager().FoundSecretArea();
+			GetGameManager().FoundSecretArea();
 		}
-		if (!this.mainCutscene)
+		if (!mainCutscene)
 		{
-			this.GetUIManager().ShowCoreUI();
+			GetUIManager().ShowCoreUI();
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	/// <summary>
@@ -115,31 +114,31 @@ public class CutsceneIngame : CutsceneObject
 	/// </summary>
 	private IEnumerator Cutscene(bool start)
 	{
-		this.UpdateCoreUI();
+		UpdateCoreUI();
 		if (start)
 		{
-			if (this.mainCutscene)
+			if (mainCutscene)
 			{
-				this.GetUIManager().coreUI.ShowCutsceneBlackImmediate();
+				GetUIManager().coreUI.ShowCutsceneBlackImmediate();
 			}
 			yield return new WaitForSeconds(1f);
-			if (this.mainCutscene)
+			if (mainCutscene)
 			{
-				this.GetUIManager().coreUI.HideCutsceneBlack();
+				GetUIManager().coreUI.HideCutsceneBlack();
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
 		CutsceneEntity entity;
 		// Any actor other than MainActor uses secondaryEntity, which must then be assigned.
-		if (this.cutsceneActor[this.cutsceneProgress] == CutsceneActor.MainActor)
+		if (cutsceneActor[cutsceneProgress] == CutsceneActor.MainActor)
 		{
-			entity = this.cutsceneEntity;
+			entity = cutsceneEntity;
 		}
 		else
 		{
-			entity = this.secondaryEntity;
+			entity = secondaryEntity;
 		}
-		switch (this.cutsceneAction[this.cutsceneProgress])
+		switch (cutsceneAction[cutsceneProgress])
 		{
 		case CutsceneAction.None:
 			entity.animator.SetFloat("MoveSpeed", 0f);
@@ -151,14 +150,14 @@ public class CutsceneIngame : CutsceneObject
 			entity.animator.SetTrigger("Roar");
 			break;
 		}
-		switch (this.cutsceneMovement[this.cutsceneProgress])
+		switch (cutsceneMovement[cutsceneProgress])
 		{
 		case CutsceneMovement.None:
 			// None stops both entities, not only the acting one.
-			this.cutsceneEntity.StopMovement();
-			if (this.secondaryEntity != null)
+			cutsceneEntity.StopMovement();
+			if (secondaryEntity != null)
 			{
-				this.secondaryEntity.StopMovement();
+				secondaryEntity.StopMovement();
 			}
 			break;
 		case CutsceneMovement.MoveLeft:
@@ -172,57 +171,56 @@ public class CutsceneIngame : CutsceneObject
 			break;
 		}
 		// An empty line of text hides the chat box for that step, giving a silent step.
-		if (this.cutsceneText[this.cutsceneProgress] != string.Empty)
+		if (cutsceneText[cutsceneProgress] != string.Empty)
 		{
-			bool textPosition = this.textHigh;
+			bool high = textHigh;
 			// In main scenes the text position follows the speaker: main actor high, secondary
 			// low, ignoring textHigh.
-			if (this.mainCutscene)
+			if (mainCutscene)
 			{
-				if (this.cutsceneActor[this.cutsceneProgress] == CutsceneActor.MainActor)
+				if (cutsceneActor[cutsceneProgress] == CutsceneActor.MainActor)
 				{
-					textPosition = true;
+					high = true;
 				}
 				else
 				{
-					textPosition = false;
+					high = false;
 				}
 			}
-			this.GetUIManager().coreUI.SetCutsceneMainText(entity.entityName, this.cutsceneText[this.cutsceneProgress], textPosition);
+			GetUIManager().coreUI.SetCutsceneMainText(entity.entityName, cutsceneText[cutsceneProgress], high);
 		}
 		else
 		{
-			this.GetUIManager().coreUI.HideCutsceneChat();
+			GetUIManager().coreUI.HideCutsceneChat();
 		}
 		// Uses the current index before it is incremented, so delay[i] is the wait after step i.
-		yield return new WaitForSeconds(this.GetDelay());
-		this.cutsceneProgress++;
-		if (this.cutsceneProgress < this.cutsceneText.Length)
+		yield return new WaitForSeconds(GetDelay());
+		cutsceneProgress++;
+		if (cutsceneProgress < cutsceneText.Length)
 		{
-			base.StartCoroutine(this.Cutscene(false));
+			StartCoroutine(Cutscene(false));
 		}
-		else if (this.mainCutscene)
+		else if (mainCutscene)
 		{
-			this.GetUIManager().coreUI.HideCutsceneChat();
-			this.GetUIManager().coreUI.ShowCutsceneBlack();
+			GetUIManager().coreUI.HideCutsceneChat();
+			GetUIManager().coreUI.ShowCutsceneBlack();
 			yield return new WaitForSeconds(1f);
-			this.GetLevelManager().TurnMainCutsceneOff();
-			this.EndCutscene(false);
+			GetLevelManager().TurnMainCutsceneOff();
+			EndCutscene(false);
 		}
 		else
 		{
-			this.GetUIManager().coreUI.HideCutsceneChat();
+			GetUIManager().coreUI.HideCutsceneChat();
 			// Side scenes return the camera to the player over one second before ending.
-			TweenPosition.Begin(this.GetGameManager().cameraController.GetCameraRoot().gameObject, 1f, this.GetActivePlayer().AdjustCameraWithBoundary());
+			TweenPosition.Begin(GetGameManager().cameraController.GetCameraRoot().gameObject, 1f, GetActivePlayer().AdjustCameraWithBoundary());
 			yield return new WaitForSeconds(1f);
-			this.EndCutscene(false);
+			EndCutscene(false);
 		}
-		yield break;
 	}
 
 	public void UpdateCoreUI()
 	{
-		this.GetUIManager().coreUI.HideCutsceneMainText();
+		GetUIManager().coreUI.HideCutsceneMainText();
 	}
 
 	public bool mainCutscene;

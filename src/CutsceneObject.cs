@@ -7,19 +7,19 @@ public class CutsceneObject : GameMaster
 {
 	public float GetDelay()
 	{
-		return this.delay[this.cutsceneProgress];
+		return delay[cutsceneProgress];
 	}
 
 	public virtual void StartCutscene()
 	{
-		this.GetUIManager().coreUI.TurnCutsceneOn();
-		this.GetUIManager().coreUI.ShowCutsceneBlackImmediate();
+		GetUIManager().coreUI.TurnCutsceneOn();
+		GetUIManager().coreUI.ShowCutsceneBlackImmediate();
 	}
 
 	public virtual void EndCutscene(bool quitEarly)
 	{
-		this.GetUIManager().coreUI.HideCutsceneBlack();
-		this.GetUIManager().coreUI.TurnCutsceneOff();
+		GetUIManager().coreUI.HideCutsceneBlack();
+		GetUIManager().coreUI.TurnCutsceneOff();
 	}
 
 	public int cutsceneProgress;

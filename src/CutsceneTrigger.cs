@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,21 +7,21 @@ public class CutsceneTrigger : GameTrigger
 {
 	public override void TouchedTrigger()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.cutSceneObject.gameObject);
-		if (gameObject.GetComponent<CutsceneIngame>() != null)
+		GameObject newCutscene = Instantiate(cutSceneObject.gameObject);
+		if (newCutscene.GetComponent<CutsceneIngame>() != null)
 		{
-			gameObject.GetComponent<CutsceneIngame>().cutsceneEntity = this.cutsceneEntity;
+			newCutscene.GetComponent<CutsceneIngame>().cutsceneEntity = cutsceneEntity;
 		}
-		if (gameObject.GetComponent<CutsceneIngame>() != null)
+		if (newCutscene.GetComponent<CutsceneIngame>() != null)
 		{
-			gameObject.GetComponent<CutsceneIngame>().secondaryEntity = this.secondaryEntity;
+			newCutscene.GetComponent<CutsceneIngame>().secondaryEntity = secondaryEntity;
 		}
-		if (gameObject.GetComponent<CutsceneObject>() != null)
+		if (newCutscene.GetComponent<CutsceneObject>() != null)
 		{
 			// Registered with the level manager before the tutorial trigger is set, so the
 			// tutorial trigger is set after registration.
-			this.GetLevelManager().TurnCutsceneOn(gameObject.GetComponent<CutsceneObject>());
-			gameObject.GetComponent<CutsceneObject>().tutorialTriggerToActivate = this.tutorialTrigger;
+			GetLevelManager().TurnCutsceneOn(newCutscene.GetComponent<CutsceneObject>());
+			newCutscene.GetComponent<CutsceneObject>().tutorialTriggerToActivate = tutorialTrigger;
 		}
 	}
 

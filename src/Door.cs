@@ -8,54 +8,54 @@ public class Door : GameMaster
 	/// </summary>
 	private void Awake()
 	{
-		this.originalPosition = base.transform.position;
-		this.targetPosition = this.originalPosition;
-		if (this.doorDirection == DoorDirection.Downwards)
+		originalPosition = transform.position;
+		targetPosition = originalPosition;
+		if (doorDirection == DoorDirection.Downwards)
 		{
-			this.targetPosition += new Vector3(0f, -2.98f, 0f);
+			targetPosition += new Vector3(0f, -2.98f, 0f);
 			return;
 		}
-		if (this.doorDirection == DoorDirection.Upwards)
+		if (doorDirection == DoorDirection.Upwards)
 		{
-			this.targetPosition += new Vector3(0f, 2.98f, 0f);
+			targetPosition += new Vector3(0f, 2.98f, 0f);
 			return;
 		}
-		if (this.doorDirection == DoorDirection.Left)
+		if (doorDirection == DoorDirection.Left)
 		{
 			// Left moves toward positive x and Right toward negative x.
-			this.targetPosition += new Vector3(2.98f, 0f, 0f);
+			targetPosition += new Vector3(2.98f, 0f, 0f);
 			return;
 		}
-		if (this.doorDirection == DoorDirection.Right)
+		if (doorDirection == DoorDirection.Right)
 		{
-			this.targetPosition += new Vector3(-2.98f, 0f, 0f);
+			targetPosition += new Vector3(-2.98f, 0f, 0f);
 		}
 	}
 
 	public void OpenDoorWithKey()
 	{
-		if (this.CanOpenDoorWithKey())
+		if (CanOpenDoorWithKey())
 		{
-			this.GetLevelManager().SetKey(false);
-			this.UnlockThisDoor();
+			GetLevelManager().SetKey(false);
+			UnlockThisDoor();
 		}
 	}
 
 	public bool CanOpenDoorWithKey()
 	{
-		return this.keyLocked && this.GetLevelManager().DoesPlayerHaveKey();
+		return keyLocked && GetLevelManager().DoesPlayerHaveKey();
 	}
 
 	public void UnlockThisDoor()
 	{
-		this.GetSoundManager().PlaySound(base.GetComponent<AudioSource>(), this.openDoor, SoundVolume.Loud);
-		this.unlocked = true;
+		GetSoundManager().PlaySound(GetComponent<AudioSource>(), openDoor, SoundVolume.Loud);
+		unlocked = true;
 	}
 
 	public void LockThisDoor()
 	{
-		this.GetSoundManager().PlaySound(base.GetComponent<AudioSource>(), this.openDoor, SoundVolume.Loud);
-		this.unlocked = false;
+		GetSoundManager().PlaySound(GetComponent<AudioSource>(), openDoor, SoundVolume.Loud);
+		unlocked = false;
 	}
 
 	/// <summary>
@@ -64,13 +64,13 @@ public class Door : GameMaster
 	/// </summary>
 	private void Update()
 	{
-		if (this.unlocked)
+		if (unlocked)
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, this.targetPosition, 5f * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, targetPosition, 5f * Time.deltaTime);
 		}
-		if (!this.unlocked)
+		if (!unlocked)
 		{
-			base.transform.position = Vector3.MoveTowards(base.transform.position, this.originalPosition, 5f * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, originalPosition, 5f * Time.deltaTime);
 		}
 	}
 

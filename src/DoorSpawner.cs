@@ -5,7 +5,7 @@ public class DoorSpawner : EnemySpawner
 {
 	public override void AnimateSpawn()
 	{
-		base.StartCoroutine(this.AnimateDoor());
+		StartCoroutine(AnimateDoor());
 	}
 
 	/// <summary>
@@ -14,14 +14,13 @@ public class DoorSpawner : EnemySpawner
 	/// </summary>
 	private IEnumerator AnimateDoor()
 	{
-		this.animator.SetTrigger("Open");
-		this.GetSoundManager().PlaySound(base.GetComponent<AudioSource>(), this.doorOpenSounds, SoundVolume.Loud);
+		animator.SetTrigger("Open");
+		GetSoundManager().PlaySound(GetComponent<AudioSource>(), doorOpenSounds, SoundVolume.Loud);
 		yield return new WaitForSeconds(0.7f);
-		this.SpawnNewEnemy();
+		SpawnNewEnemy();
 		yield return new WaitForSeconds(0.7f);
-		this.GetSoundManager().PlaySound(base.GetComponent<AudioSource>(), this.doorOpenSounds, SoundVolume.Loud);
-		this.animator.SetTrigger("Close");
-		yield break;
+		GetSoundManager().PlaySound(GetComponent<AudioSource>(), doorOpenSounds, SoundVolume.Loud);
+		animator.SetTrigger("Close");
 	}
 
 	public Animator animator;

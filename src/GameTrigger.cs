@@ -5,14 +5,14 @@ public class GameTrigger : GameMaster
 	public bool destroyTriggerOnTouch;
 	public bool destroyTriggerOnComplete = true;
 	
-	//Collects whether you should destroy the trigger object when entered
+	//Checks whether you should destroy the trigger object when entered
 	public bool ShouldDestroyTriggerOnTouch(){
 		
 		return destroyTriggerOnTouch;
 		
 	}
 	
-	//Collects whether you should destroy the object when triggered
+	//Checks whether you should destroy the object when triggered
 	public bool ShouldDestroyTriggerOnComplete(){
 	
 		return destroyTriggerOnComplete;
@@ -45,7 +45,7 @@ public class GameTrigger : GameMaster
 		
 	}
 	
-	//Lookss to see if the trigger has been turned off
+	//Looks to see if the trigger has been turned off
 	public virtual bool CheckTrigger()
 	{
 		return true;

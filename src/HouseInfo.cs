@@ -69,11 +69,11 @@ public class HouseInfo : GameMaster
 		if(triggered)
 			return postTriggerText;
 		
-		//Check if we could right now should we trigger the event
+		//Check if we could trigger the event right now
 		if(CheckIfTriggerComplete())
 			return triggerText;
 		
-		//If we can't change it yet, but havenm't already changed it, then do this.
+		//If we can't change it yet, but haven't already changed it, then do this.
 		string returnText = preTriggerText;
 		
 		if(triggerType == TriggerType.MonstersKilled){

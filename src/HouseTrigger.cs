@@ -75,10 +75,10 @@ public class HouseTrigger : GameTrigger
 				}
 			}
 			
-			//Add reward objeck
+			//Add reward object
 			if(GetHouseInfo().GetHouseRewardObject() != null){
-				Transform temp = Instantiate(GetHouseInfo().GetHouseRewardObject(), houseObjectHolder.position, Quaternion.identity) as Transform;
-				temp.parent = houseObjectHolder;
+				Transform rewardObject = Instantiate(GetHouseInfo().GetHouseRewardObject(), houseObjectHolder.position, Quaternion.identity) as Transform;
+				rewardObject.parent = houseObjectHolder;
 				// The reward is spawned hidden and shown only when the house is triggered.
 				houseObjectHolder.gameObject.SetActive(false);
 			}
@@ -100,7 +100,7 @@ public class HouseTrigger : GameTrigger
 		if(!triggered){
 			triggered = GetHouseInfo().CheckIfTriggerComplete();
 			
-			//If it's coins that triggere you we need to take them away
+			//If it's coins that trigger you we need to take them away
 			if(triggered){
 				
 				if(houseInfo.triggerType == TriggerType.Coins){

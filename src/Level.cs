@@ -43,21 +43,21 @@ public class Level : GameMaster {
     public void ShowStartCutscene () {
         if (startCutscene != null)
         {
-            GameObject CutsceneObectTemp = (GameObject)Instantiate(startCutscene.gameObject);
+            GameObject newCutscene = (GameObject)Instantiate(startCutscene.gameObject);
 
-            if(CutsceneObectTemp.GetComponent<CutsceneIngame>() != null) {
-                CutsceneObectTemp.GetComponent<CutsceneIngame>().cutsceneEntity = cutsceneEntity;
+            if(newCutscene.GetComponent<CutsceneIngame>() != null) {
+                newCutscene.GetComponent<CutsceneIngame>().cutsceneEntity = cutsceneEntity;
             }
 
-            if(CutsceneObectTemp.GetComponent<CutsceneIngame>() != null) {
-                CutsceneObectTemp.GetComponent<CutsceneIngame>().secondaryEntity = secondaryEntity;
+            if(newCutscene.GetComponent<CutsceneIngame>() != null) {
+                newCutscene.GetComponent<CutsceneIngame>().secondaryEntity = secondaryEntity;
             }
 
-            if(CutsceneObectTemp.GetComponent<CutsceneObject>() != null) {
+            if(newCutscene.GetComponent<CutsceneObject>() != null) {
                 // TurnCutsceneOn closes any running cutscene before this one starts. The tutorial
                 // trigger is assigned after the cutscene has started.
-                GetLevelManager().TurnCutsceneOn(CutsceneObectTemp.GetComponent<CutsceneObject>());
-                CutsceneObectTemp.GetComponent<CutsceneObject>().tutorialTriggerToActivate = tutorialTrigger;
+                GetLevelManager().TurnCutsceneOn(newCutscene.GetComponent<CutsceneObject>());
+                newCutscene.GetComponent<CutsceneObject>().tutorialTriggerToActivate = tutorialTrigger;
             }
         }
     }

@@ -18,22 +18,22 @@ public class MainCutscene : GameMaster {
 		// 5 zone 1 gives 5 and level 10 zone 2 gives 20. Combinations not matched below keep index
 		// 0.
 		if (GetActiveLevel().levelNumber * GetActiveLevel().zoneNumber % 5 == 0){
-			int cutsceneAddress = 0;
+			int cutsceneIndex = 0;
 			if (GetActiveLevel().levelNumber == 5 && GetActiveLevel().zoneNumber == 1){
-				cutsceneAddress = 0;
+				cutsceneIndex = 0;
 			}
 			if (GetActiveLevel().levelNumber == 10 && GetActiveLevel().zoneNumber == 1){
-				cutsceneAddress = 1;
+				cutsceneIndex = 1;
 			}
 			if (GetActiveLevel().levelNumber == 5 && GetActiveLevel().zoneNumber == 2){
-				cutsceneAddress = 2;
+				cutsceneIndex = 2;
 			}
 			if (GetActiveLevel().levelNumber == 10 && GetActiveLevel().zoneNumber == 2){
-				cutsceneAddress = 3;
+				cutsceneIndex = 3;
 			}
 			// startCutscenes needs at least four slots. A null slot plays no cutscene.
-			if (startCutscenes[cutsceneAddress] != null){
-				GameObject cutsceneObject = Instantiate(startCutscenes[cutsceneAddress].gameObject) as GameObject;
+			if (startCutscenes[cutsceneIndex] != null){
+				GameObject cutsceneObject = Instantiate(startCutscenes[cutsceneIndex].gameObject) as GameObject;
 				if (cutsceneObject.GetComponent<CutsceneIngame>() != null){
 					cutsceneObject.GetComponent<CutsceneIngame>().cutsceneEntity = cutsceneEntity;
 				}
