@@ -17,6 +17,8 @@ public class CollectablePickup : PickUp
 
 	void Start()
 	{
+		// OnEnable has already subscribed; that one is dropped first, so a reset runs Initialize once.
+		GetLevelManager().levelManagerReset -= Initialize;
 		GetLevelManager().levelManagerReset += Initialize;
 	}
 
